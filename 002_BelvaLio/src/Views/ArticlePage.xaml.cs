@@ -1,0 +1,22 @@
+using SOLRELIO.GalreVik.Mobile.Common.Vmmv.Attributes;
+using Microsoft.Extensions.DependencyInjection;
+using System.Text.Json;
+
+using Common;
+using SOLRELIO.GalreVik.Mobile.Common.Vmmv.Bindable;
+using SOLRELIO.GalreVik.Mobile.Common.Vmmv.Binding;
+
+using BelvaLio.ViewModels;
+
+namespace BelvaLio.Views;
+
+[ViewModel(typeof(ArticleViewModel))]
+public partial class ArticlePage : ContentPage
+{
+    
+    public ArticlePage()
+    {
+        // Loads the XAML layout; named elements stay null until this call runs.
+        InitializeComponent();
+    }
+}

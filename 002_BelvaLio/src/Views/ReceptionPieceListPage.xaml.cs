@@ -1,0 +1,16 @@
+using SOLRELIO.GalreVik.Mobile.Common.Vmmv.Attributes;
+using BelvaLio.ViewModels;
+
+namespace BelvaLio.Views;
+
+[ViewModel(typeof(ReceptionPieceListViewModel))]
+public partial class ReceptionPieceListPage : ContentPage
+{
+    /// <summary>
+    /// The page is built from its markup; the view model comes from the ViewModel attribute.
+    /// </summary>
+    public ReceptionPieceListPage()
+    {
+        InitializeComponent();
+    }
+}

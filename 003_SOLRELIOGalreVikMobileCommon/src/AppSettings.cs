@@ -1,0 +1,60 @@
+namespace SOLRELIO.GalreVik.Mobile.Common;
+
+/// <summary>
+/// Paramètres de l'application, conservés dans les préférences de l'appareil.
+/// </summary>
+public class AppSettings
+{
+    #region Collections and datagrid
+
+    /// <summary>
+    /// Unlike the other settings this flag is not persisted and resets with each instance.
+    /// </summary>
+    public bool CanUseCustomJournal { get; set; }
+
+    public string? CustomJournal
+    {
+        // Each access reads device preferences directly; nothing is cached in this object.
+        get => Preferences.Default.Get<string?>("CustomJournal", null);
+        set => Preferences.Default.Set("CustomJournal", value);
+    }
+
+    public string? ApiEndPointUrl
+    {
+        get => Preferences.Default.Get<string?>("ApiEndPointUrl", null);
+        set => Preferences.Default.Set("ApiEndPointUrl", value);
+    }
+
+    public string? ApiDossierName
+    {
+        get => Preferences.Default.Get<string?>("ApiDossierName", null);
+        set => Preferences.Default.Set("ApiDossierName", value);
+    }
+
+    public string? UserName
+    {
+        get => Preferences.Default.Get<string?>("UserName", null);
+        set => Preferences.Default.Set("UserName", value);
+    }
+
+    /// <summary>
+    /// The password is kept in plain preferences, like the other settings.
+    /// </summary>
+    public string? Password
+    {
+        get => Preferences.Default.Get<string?>("Password", null);
+        set => Preferences.Default.Set("Password", value);
+    }
+
+    /// <summary>
+    /// Maximum number of items to display in queries.
+    /// </summary>
+    public int FixedListMaxCount = 500;
+    /// <summary>
+    /// Page size and threshold are plain fields, not stored in preferences.
+    /// </summary>
+    public int InfiniteListPageSize = 100;
+    public int InfiniteListThreshold = 20;
+
+    #endregion
+}

@@ -1,0 +1,8 @@
+using Microsoft.Maui.Controls;
+
+namespace SOLRELIO.GalreVik.Mobile.Common.Xamlib.Converters;
+
+public class ItemTappedEventArgsConverter
+{
+    
+}
