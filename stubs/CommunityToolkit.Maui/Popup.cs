@@ -9,26 +9,27 @@ namespace CommunityToolkit.Maui.Views
 {
     public class Popup : ContentView, IPopup
     {
-        private PopupPage? _page;
+        private INavigation? _navigation;
         private TaskCompletionSource<object?>? _result;
 
         public async Task CloseAsync(object? result = null, CancellationToken token = default)
         {
-            var page = _page ?? throw new InvalidOperationException("The popup is not shown.");
+            var navigation = _navigation ?? throw new InvalidOperationException("The popup is not shown.");
             var completion = _result!;
-            _page = null;
+            _navigation = null;
             _result = null;
-            await page.Navigation.PopModalAsync().WaitAsync(token);
+            await navigation.PopModalAsync().WaitAsync(token);
             completion.TrySetResult(result);
         }
 
-        internal bool IsShown => _page is not null;
+        internal bool IsShown => _navigation is not null;
 
-        internal Task<object?> Open(PopupPage page)
+        /// <summary>Records the navigation its page is pushed on, to pop it from there.</summary>
+        internal Task<object?> Open(INavigation navigation)
         {
-            if (_page is not null)
+            if (_navigation is not null)
                 throw new InvalidOperationException("The popup is already shown.");
-            _page = page;
+            _navigation = navigation;
             _result = new TaskCompletionSource<object?>(TaskCreationOptions.RunContinuationsAsynchronously);
             return _result.Task;
         }
@@ -60,7 +61,7 @@ namespace CommunityToolkit.Maui.Views
         public static async Task<object?> ShowPopupAsync(this Page page, Popup popup, CancellationToken token = default)
         {
             var host = new PopupPage(popup);
-            var result = popup.Open(host);
+            var result = popup.Open(page.Navigation);
             await page.Navigation.PushModalAsync(host).WaitAsync(token);
             return await result.WaitAsync(token);
         }
