@@ -147,7 +147,7 @@ namespace SOLRELIO.GalreVik.Mobile.Common
             // The global Mapster settings are cloned so the string Trim transform only affects
             // this call. Without the clone it would apply to every later Adapt in the app.
             var config = TypeAdapterConfig.GlobalSettings.Clone();
-            config.Default.AddDestinationTransform<string>(x => x.Trim());
+            config.Default.AddDestinationTransform((string x) => x.Trim());
 
             // Each element is trimmed and reference tracking is turned on only for this mapping,
             // so repeated instances in the list stay shared after the copy.

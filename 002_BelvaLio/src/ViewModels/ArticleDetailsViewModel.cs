@@ -63,12 +63,9 @@ public partial class ArticleDetailsViewModel : ViewModelBase,IDialogAware
 
     #region -    IDialogAware implementation
     public event Action<IDialogParameters> RequestClose;
-    public bool CanCloseDialog()
-    {
-        // Closing is allowed only when the dialog host has subscribed to RequestClose, because
-        // nothing else can close the dialog.
-        return RequestClose != null;
-    }
+    // Closing is allowed only when the dialog host has subscribed to RequestClose, because
+    // nothing else can close the dialog.
+    public bool CanCloseDialog => RequestClose != null;
 
     
 

@@ -39,7 +39,7 @@ namespace SOLRELIO.GalreVik.Mobile.Common.Controllers
             _audioService = Ioc.Default.GetRequiredService<IAudioService>();
         }
 
-        public async Task<(SearchArticleResponse, IArtIdRefVentilLot?)> SearchArticle(string search, bool isBarCode, bool associateUnknownBarCode, bool withNegatives)
+        public async Task<(SearchArticleResponse retVal, IArtIdRefVentilLot? artIdRefVentilLot)> SearchArticle(string search, bool isBarCode, bool associateUnknownBarCode, bool withNegatives)
         {
             // Typed text that passes the EAN13 check is handled as a scanned barcode.
             if (!isBarCode && search.IsEAN13())

@@ -217,7 +217,7 @@ public partial class AssociateCodeBarViewModel : ViewModelBase, IArtIdRefVentilL
                 GererDLC = GererDLC,
                 WithVentilLotsNegatives = _withNegatives
             };
-            var changedSerLot = await _artVentilController.EditSerialLotDialog(IdArticle, ventil, currentSerLot, options: options);
+            var changedSerLot = await _artVentilController.EditSerialLotDialog(IdArticle, ventil, currentSerLot, null, options: options);
             if (changedSerLot != null)
             {
                 this.SetSerialLot(changedSerLot);

@@ -2,7 +2,6 @@ using CommunityToolkit.Mvvm.ComponentModel;
 using CommunityToolkit.Mvvm.Input;
 using SOLRELIO.GalreVik.Mobile.Common.Models;
 using SOLRELIO.GalreVik.Mobile.Common.Properties;
-using SOLRELIO.GalreVik.Mobile.Common.ViewModels.ViewModelBases;
 using SOLRELIO.GalreVik.Mobile.Common.Services.Dialogs;
 using SOLRELIO.GalreVik.Mobile.Common.Sys.Collections.ObjectModel;
 using SOLRELIO.GalreVik.Mobile.Common.Vmmv.Navigation;

@@ -6,7 +6,6 @@ using CommunityToolkit.Mvvm.Input;
 using SOLRELIO.GalreVik.Mobile.Common.Models;
 using SOLRELIO.GalreVik.Mobile.Common.Properties;
 using SOLRELIO.GalreVik.Mobile.Common.Services.Dialogs;
-using SOLRELIO.GalreVik.Mobile.Common.Sys.Helpers;
 using SOLRELIO.GalreVik.Mobile.Common.Sys.Validation;
 using SOLRELIO.GalreVik.Mobile.Common.Vmmv.Navigation;
 using SOLRELIO.GalreVik.Mobile.Common.Xamlib;

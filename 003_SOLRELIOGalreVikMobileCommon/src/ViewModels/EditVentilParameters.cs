@@ -14,7 +14,6 @@ using System.ComponentModel.DataAnnotations;
 using System.Diagnostics.CodeAnalysis;
 using System.Text.Json.Nodes;
 using SOLRELIO.GalreVik.Mobile.Common.Vmmv.Dialogs;
-using SOLRELIO.GalreVik.Mobile.Common.Sys.Devices;
 #endregion Using Directives
 
 namespace SOLRELIO.GalreVik.Mobile.Common.ViewModels;

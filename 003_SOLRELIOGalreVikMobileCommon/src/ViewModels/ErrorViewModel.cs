@@ -16,7 +16,7 @@ public partial class ErrorViewModel : ViewModelBase
     public ErrorViewModel(INavigationService navigationService, IPageDialogService dialogService,
         ILogger<ViewModelBase> viewModelBaseLogger) : base(navigationService, dialogService, viewModelBaseLogger)
     {
-        Title = "Properties.Resources.AppTitle";
+        Title = Properties.Resources.AppTitle;
     }
 
     public override async Task OnNavigatedTo(INavigationParameters parameters)

@@ -1,0 +1,92 @@
+using CommunityToolkit.Maui.Views;
+using Mapster;
+using MapsterMapper;
+using SOLRELIO.GalreVik.Mobile.Common.Audio;
+using SOLRELIO.GalreVik.Mobile.Common.Controllers;
+using SOLRELIO.GalreVik.Mobile.Common.Dtos;
+using SOLRELIO.GalreVik.Mobile.Common.Models;
+using SOLRELIO.GalreVik.Mobile.Common.Scanning;
+using SOLRELIO.GalreVik.Mobile.Common.Services;
+using SOLRELIO.GalreVik.Mobile.Common.Services.Dialogs;
+using SOLRELIO.GalreVik.Mobile.Common.Services.SignIn;
+using SOLRELIO.GalreVik.Mobile.Common.ViewModels;
+using SOLRELIO.GalreVik.Mobile.Common.Vmmv.Dialogs;
+using SOLRELIO.GalreVik.Mobile.Common.Vmmv.Navigation;
+
+namespace SOLRELIO.GalreVik.Mobile.Common;
+
+/// <summary>
+/// Registrations of the common library.
+/// </summary>
+public static partial class ServiceCollectionExtensions
+{
+    /// <summary>
+    /// Shell navigation and dialogs. A dialog is shown by the class name of its view: every
+    /// registered service type deriving from Popup is a dialog view.
+    /// </summary>
+    public static IServiceCollection AddNavigation(this IServiceCollection services)
+    {
+        services.AddSingleton<INavigationService, ShellNavigationService>();
+        // The names are collected on first use, so views registered after this call are found.
+        services.AddSingleton<IDialogService>(sp => new DialogService(sp, () => GetDialogTypes(services)));
+        return services;
+    }
+
+    private static IReadOnlyDictionary<string, Type> GetDialogTypes(IServiceCollection services)
+    {
+        var dialogTypes = new Dictionary<string, Type>();
+        foreach (var descriptor in services)
+        {
+            if (descriptor.ServiceType.IsSubclassOf(typeof(Popup)))
+                dialogTypes[descriptor.ServiceType.Name] = descriptor.ServiceType;
+        }
+        return dialogTypes;
+    }
+
+    /// <summary>
+    /// Settings, signed-in context, sign-in, scanner, page dialogs, sound, the article controller
+    /// and the common view models.
+    /// </summary>
+    public static IServiceCollection AddSolrelioCommon(this IServiceCollection services)
+    {
+        services.AddSingleton<AppSettings>()
+                .AddSingleton<IMyAppContext, MyAppContext>()
+                .AddSingleton<ISignInService, SignInService>()
+                // Singleton: the DataWedge receiver and its registration live in the instance.
+                .AddSingleton<IScannerService, NatifScannerService>()
+                .AddSingleton<IPageDialogService, NatifPageDialogService>()
+                .AddSingleton<IAudioService, NatifAudioService>()
+                .AddTransient<ArticleVentilController>();
+
+        services.AddTransient<ErrorViewModel>()
+                .AddTransient<AssociateCodeBarViewModel>()
+                .AddTransient<CreateArticleViewModel>()
+                .AddTransient<BrowseCasiersViewModel>()
+                .AddTransient<ElementVentilPickerViewModel>()
+                .AddTransient<EditVentilViewModel>()
+                .AddTransient<EditSerialLotViewModel>();
+        return services;
+    }
+
+    /// <summary>
+    /// IMapper over Mapster's global settings, and the common mappings whose member names differ.
+    /// </summary>
+    public static IServiceCollection AddMappersCommon(this IServiceCollection services)
+    {
+        TypeAdapterConfig<CreateArticleViewModel, ArticleCreateShort>.NewConfig()
+            .Map(dst => dst.IdGroupeVentil, src => src.SelectedGroupeVentil != null ? src.SelectedGroupeVentil.Id : (Guid?)null)
+            .Map(dst => dst.CodeVentil1, src => src.SelectedElemVentil1 != null ? src.SelectedElemVentil1.Code : string.Empty)
+            .Map(dst => dst.CodeVentil2, src => src.SelectedElemVentil2 != null ? src.SelectedElemVentil2.Code : string.Empty)
+            .Map(dst => dst.CodeVentil3, src => src.SelectedElemVentil3 != null ? src.SelectedElemVentil3.Code : string.Empty);
+
+        TypeAdapterConfig<ArticleListItemDto, ArticleListItem>.NewConfig()
+            .Map(dst => dst.IsPubSurCow, src => src.PublierSurCow != 0);
+
+        // By name; the image is not mapped, the view model keeps its placeholder.
+        TypeAdapterConfig<ArticleInfo, AssociateCodeBarViewModel>.NewConfig();
+
+        services.AddSingleton(TypeAdapterConfig.GlobalSettings)
+                .AddSingleton<IMapper>(sp => new Mapper(sp.GetRequiredService<TypeAdapterConfig>()));
+        return services;
+    }
+}

@@ -1,0 +1,9 @@
+namespace SOLRELIO.GalreVik.Mobile.Common.Vmmv.Core;
+
+/// <summary>
+/// A view model that handles the Shell back button itself (wired by LinkViewModelBehavior).
+/// </summary>
+public interface IGoBackAware
+{
+    Task Return();
+}

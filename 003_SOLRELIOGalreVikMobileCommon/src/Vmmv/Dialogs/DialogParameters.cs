@@ -1,0 +1,5 @@
+namespace SOLRELIO.GalreVik.Mobile.Common.Vmmv.Dialogs;
+
+public class DialogParameters : ParametersBase, IDialogParameters
+{
+}

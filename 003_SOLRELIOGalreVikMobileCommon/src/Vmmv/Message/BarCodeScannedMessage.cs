@@ -1,0 +1,9 @@
+namespace SOLRELIO.GalreVik.Mobile.Common.Vmmv.Message;
+
+/// <summary>
+/// Sent through the messenger for every code the scanner reads.
+/// </summary>
+public class BarCodeScannedMessage
+{
+    public string BarCode { get; set; }
+}

@@ -1,0 +1,8 @@
+namespace SOLRELIO.GalreVik.Mobile.Common.Vmmv.Messages;
+
+/// <summary>
+/// Asks the view registered under the message token to take the focus.
+/// </summary>
+public class ViewFocusMessage
+{
+}
