@@ -1,5 +1,5 @@
 using System.Net;
-using System.Net.Http.Json;
+using System.Text;
 using System.Text.Json;
 using System.Text.Json.Serialization.Metadata;
 using SOLRELIO.GalreVik.Mobile.Common.Dtos;
@@ -71,7 +71,7 @@ public class WebApiClient
         request.Headers.Add(AppVersionHeader, AppInfo.Current.VersionString);
         request.Options.Set(NullIfNotFoundKey, nullIfNotFound);
         if (body != null)
-            request.Content = JsonContent.Create(body, body.GetType(), options: _jsonOptions);
+            request.Content = new StringContent(JsonSerializer.Serialize(body, body.GetType(), _jsonOptions), Encoding.UTF8, "application/json");
 
         using var client = _httpClientFactory.CreateClient(ClientName);
         using var response = await client.SendAsync(request);
