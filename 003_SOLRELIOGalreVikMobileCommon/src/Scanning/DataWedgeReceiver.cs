@@ -18,7 +18,7 @@ public class DataWedgeReceiver : BroadcastReceiver
 
     public event EventHandler<StatusEventArgs> ScanDataReceived;
 
-    public override void OnReceive(Context context, Intent intent)
+    public override void OnReceive(Context? context, Intent? intent)
     {
         if (intent?.Action != IntentAction) return;
 
