@@ -85,8 +85,7 @@ public static partial class ServiceCollectionExtensions
         // By name; the image is not mapped, the view model keeps its placeholder.
         TypeAdapterConfig<ArticleInfo, AssociateCodeBarViewModel>.NewConfig();
 
-        services.AddSingleton(TypeAdapterConfig.GlobalSettings)
-                .AddSingleton<IMapper>(sp => new Mapper(sp.GetRequiredService<TypeAdapterConfig>()));
+        services.AddSingleton<IMapper>(new Mapper(TypeAdapterConfig.GlobalSettings));
         return services;
     }
 }
