@@ -65,6 +65,7 @@ public static partial class ServiceCollectionExtensions
                 .AddTransient<ElementVentilPickerViewModel>()
                 .AddTransient<EditVentilViewModel>()
                 .AddTransient<EditSerialLotViewModel>();
+        services.AddCommonViews();
         return services;
     }
 

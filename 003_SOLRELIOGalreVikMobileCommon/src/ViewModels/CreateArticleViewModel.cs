@@ -244,8 +244,9 @@ public partial class CreateArticleViewModel : ViewModelBase
         }
     }
 
-    private void ValidateModel()
+    private new void ValidateModel()
     {
+        base.ValidateModel();
         IList<string> errors = new List<string>();
         // At least one of the four identifiers must be filled. A string of spaces counts as filled
         // because only null or empty is tested.

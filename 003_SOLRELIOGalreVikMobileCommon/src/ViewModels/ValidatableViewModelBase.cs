@@ -15,6 +15,8 @@ public class ValidatableViewModelBase : ObservableValidator
 
     public Dictionary<string, List<string>> Errors => _errors;
 
+    public new bool HasErrors => base.HasErrors || _errors.ContainsKey(ModelKey);
+
     /// <summary>
     /// Returns null, not an empty list, for a property without errors.
     /// </summary>
@@ -55,7 +57,7 @@ public class ValidatableViewModelBase : ObservableValidator
 
     public void ClearModelErrors()
     {
-        ClearErrors(ModelKey);
+        SetErrors(ModelKey, new List<string>());
     }
 
     public void SetModelErrors(IList<string> propertyErrors)
