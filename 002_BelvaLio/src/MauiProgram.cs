@@ -27,19 +27,18 @@ public static class MauiProgram
             
         builder.UserAppSentry("BelvaLio");
 
-         // Every registration must come before the provider below is built. Anything added
-         // afterwards is invisible to Ioc.Default.
+         // Every registration must come before the app is built below.
          builder.Services.ConfigureHttpClient().AddNavigation().AddSolrelioCommon().AddBelvaLioDependencies()
               .AddMappersCommon().AddMappersLocal();
 
-        // Ioc.Default gets its own provider built from the same collection, separate from the one
-        // builder.Build() creates.
-        Ioc.Default.ConfigureServices(builder.Services.BuildServiceProvider());
+        // One provider: Ioc.Default is the app's own provider, so every singleton exists once.
+        var app = builder.Build();
+        Ioc.Default.ConfigureServices(app.Services);
         
         // Runs after Ioc.Default is configured.
         ServiceCollectionExtensions.InitializedScannerService();
         
 
-        return builder.Build();
+        return app;
     }
 }

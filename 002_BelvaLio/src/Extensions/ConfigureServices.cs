@@ -93,7 +93,7 @@ internal static class ConfigureServices
 
 		//InventStockCasierStats => CasierViewModel
 		TypeAdapterConfig<InventStockCasierStats, CasierViewModel>.NewConfig()
-			.Map(dst => dst.HasCasier, src => src is not null)
+			.Map(dst => dst.HasCasier, src => src != null)
 			.Map(dst => dst.CasierText, src => src.ToString())
 			;
 
@@ -116,7 +116,9 @@ internal static class ConfigureServices
 
 		// Close article
 		TypeAdapterConfig<SOLRELIO.GalreVik.Mobile.Common.Models.ArticleInfo, CloseArticleViewModel>.NewConfig()
-					.Map(dst => dst.ImageArticle, src => Proxy.Instance.ImageUrl(src, "article.png"));
+					.Map(dst => dst.ImageArticle, src => Proxy.Instance.ImageUrl(src, "article.png"))
+					.Map(dst => dst.StockDefCode, src => src.CodeStockDef)
+					.Map(dst => dst.CasierDefCode, src => src.CodeCasierDef);
 
 
 

@@ -24,6 +24,8 @@ namespace BelvaLio.Http;
 [JsonSerializable(typeof(LocalStore))]
 [JsonSerializable(typeof(CloseCasierDto))]
 [JsonSerializable(typeof(IList<ArtLotStockListItem>))]
+[JsonSerializable(typeof(JsonPatchOperationDto[]))]
+[JsonSerializable(typeof(PatchStockCasierValue))]
 public partial class BelvaLioJsonContext : JsonSerializerContext
 {
 }

@@ -1,3 +1,5 @@
+using SOLRELIO.GalreVik.Mobile.Common.Properties;
+
 namespace BelvaLio.ViewModels;
 
 public partial class CasierContentViewModel : ViewModelBase
@@ -230,7 +232,9 @@ public partial class CasierContentViewModel : ViewModelBase
     private void ApplyFilter()
     {
         // An empty search shows the whole source list unfiltered. ApplyFilter can run from
-        // OnSearchChanged before LoadData has filled _artStocksSource.
+        // OnSearchChanged before LoadData has filled _artStocksSource: LoadData filters then.
+        if (_artStocksSource == null)
+            return;
         if (string.IsNullOrEmpty(Search))
             ArtStocks.ReplaceRange(_artStocksSource);
         else

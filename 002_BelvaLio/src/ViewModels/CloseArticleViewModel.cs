@@ -253,7 +253,7 @@ namespace BelvaLio.ViewModels
                     {
                         using (new RunningCursor(this, 500))
                         {
-                            await _proxy.CloseCasierAllAsync(_localStore.StockCasier.CodeStock, _localStore.StockCasier.CodeCasier);
+                            await _repo.CloseCasierAllAsync(_localStore.StockCasier.CodeStock, _localStore.StockCasier.CodeCasier);
                         }
 
                         await PageDialogService.DisplayAlertAsync(string.Empty, Resources.CloseLockerFinished, AppResources.Ok);

@@ -4,10 +4,12 @@ using SOLRELIO.GalreVik.Mobile.Common.ViewModels;
 using SOLRELIO.GalreVik.Mobile.Common.Services.Dialogs;
 using SOLRELIO.GalreVik.Mobile.Common.Vmmv.Navigation;
 using BelvaLio.Models;
+using BelvaLio.Views;
+using CommunityToolkit.Mvvm.Input;
 
 namespace BelvaLio.ViewModels
 {
-    public class LoginViewModel(INavigationService navigationService,
+    public partial class LoginViewModel(INavigationService navigationService,
         IPageDialogService pageDialogService,
         AppSettings appSettings,
         ISignInService signInService,
@@ -24,6 +26,25 @@ namespace BelvaLio.ViewModels
             // store reset; the value is never read.
             var parameters = new NavigationParameters { { "Start", true } };
             return await NavigationService.Navigate2NewRootAsync(nameof(HomePage), parameters);
+        }
+
+        /// <summary>
+        /// Opens the settings page (server address and dossier), pushed over the login page.
+        /// </summary>
+        [RelayCommand]
+        private async Task AppSettingsPage()
+        {
+            if (!CanNavigate) return;
+
+            CanNavigate = false;
+            try
+            {
+                await NavigationService.Navigate2Async("AppSettingsPage");
+            }
+            finally
+            {
+                CanNavigate = true;
+            }
         }
     }
 }
