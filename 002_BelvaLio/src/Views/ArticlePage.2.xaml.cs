@@ -6,6 +6,8 @@ using CommonResources = SOLRELIO.GalreVik.Mobile.Common.Properties.Resources;
 using AppResources = BelvaLio.Properties.Resources;
 
 namespace BelvaLio.Views;
+// Inside BelvaLio, Style would name the app's resource dictionary BelvaLio.Style.
+using Style = Microsoft.Maui.Controls.Style;
 
 public partial class ArticlePage : ContentPage
 {
