@@ -1,5 +1,4 @@
 using SOLRELIO.GalreVik.Mobile.Common.Xamlib;
-using SOLRELIO.GalreVik.Mobile.Common.Xamlib.Extensions;
 using System;
 using Application = Microsoft.Maui.Controls.Application;
 using Syncfusion.Licensing;

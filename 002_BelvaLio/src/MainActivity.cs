@@ -1,5 +1,7 @@
 using Android.App;
 using Android.Content.PM;
+using CommunityToolkit.Mvvm.DependencyInjection;
+using SOLRELIO.GalreVik.Mobile.Common.Scanning;
 
 
 namespace BelvaLio;
@@ -25,6 +27,9 @@ public class MainActivity : MauiAppCompatActivity
     protected override void OnResume()
     {
         base.OnResume();
+
+        // The scanner's receiver is registered on the resumed activity, the current one from here on.
+        Ioc.Default.GetRequiredService<IScannerService>().Enable();
 
         // Night mode is reapplied on every resume.
         if (IsBatterySaverOn())

@@ -1,5 +1,3 @@
-using Common.Definitions;
-
 namespace BelvaLio.Models;
 
 /// <summary>

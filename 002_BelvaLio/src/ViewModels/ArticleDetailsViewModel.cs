@@ -4,7 +4,6 @@ using SOLRELIO.GalreVik.Mobile.Common.Services.Dialogs;
 using SOLRELIO.GalreVik.Mobile.Common.ViewModels;
 using SOLRELIO.GalreVik.Mobile.Common.Vmmv.Dialogs;
 using SOLRELIO.GalreVik.Mobile.Common.Vmmv.Navigation;
-using SOLRELIO.GalreVik.Mobile.Common.Vmmv.Prism.Events;
 using MapsterMapper;
 using Microsoft.Extensions.Logging;
 

@@ -18,7 +18,7 @@ using System.Diagnostics.CodeAnalysis;
 
 namespace BelvaLio.ViewModels
 {
-    public partial class HomeViewModel : ViewModelBase
+    public partial class HomeViewModel : SignedInViewModelBase
     {
         private readonly LocalStore _localStore;
         private readonly IMyAppContext _appContext;

@@ -3,8 +3,6 @@ using Microsoft.Extensions.DependencyInjection;
 using System.Text.Json;
 
 using Common;
-using SOLRELIO.GalreVik.Mobile.Common.Vmmv.Bindable;
-using SOLRELIO.GalreVik.Mobile.Common.Vmmv.Binding;
 
 using BelvaLio.ViewModels;
 

@@ -6,7 +6,6 @@ using SOLRELIO.GalreVik.Mobile.Common.Vmmv.Attributes;
 using SOLRELIO.GalreVik.Mobile.Common.Xamlib.Behaviors;
 using SOLRELIO.GalreVik.Mobile.Common.Views;
 using Microsoft.Maui.Platform;
-using SOLRELIO.GalreVik.Mobile.Common.Enums;
 
 [ViewModel(typeof(CasierViewModel))]
 public partial class CasierPage : ContentPage
