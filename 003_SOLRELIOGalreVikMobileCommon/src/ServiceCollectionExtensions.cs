@@ -65,6 +65,7 @@ public static partial class ServiceCollectionExtensions
                 .AddTransient<ElementVentilPickerViewModel>()
                 .AddTransient<EditVentilViewModel>()
                 .AddTransient<EditSerialLotViewModel>();
+        services.AddCommonViews();
         return services;
     }
 
@@ -85,8 +86,7 @@ public static partial class ServiceCollectionExtensions
         // By name; the image is not mapped, the view model keeps its placeholder.
         TypeAdapterConfig<ArticleInfo, AssociateCodeBarViewModel>.NewConfig();
 
-        services.AddSingleton(TypeAdapterConfig.GlobalSettings)
-                .AddSingleton<IMapper>(sp => new Mapper(sp.GetRequiredService<TypeAdapterConfig>()));
+        services.AddSingleton<IMapper>(new Mapper(TypeAdapterConfig.GlobalSettings));
         return services;
     }
 }
