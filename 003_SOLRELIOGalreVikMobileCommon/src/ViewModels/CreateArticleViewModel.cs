@@ -6,7 +6,6 @@ using CommunityToolkit.Mvvm.Input;
 using SOLRELIO.GalreVik.Mobile.Common.Models;
 using SOLRELIO.GalreVik.Mobile.Common.Properties;
 using SOLRELIO.GalreVik.Mobile.Common.Services.Dialogs;
-using SOLRELIO.GalreVik.Mobile.Common.Sys.Helpers;
 using SOLRELIO.GalreVik.Mobile.Common.Sys.Validation;
 using SOLRELIO.GalreVik.Mobile.Common.Vmmv.Navigation;
 using SOLRELIO.GalreVik.Mobile.Common.Xamlib;
@@ -245,8 +244,9 @@ public partial class CreateArticleViewModel : ViewModelBase
         }
     }
 
-    private void ValidateModel()
+    private new void ValidateModel()
     {
+        base.ValidateModel();
         IList<string> errors = new List<string>();
         // At least one of the four identifiers must be filled. A string of spaces counts as filled
         // because only null or empty is tested.
