@@ -18,6 +18,7 @@ public sealed record ScreenItem(int Number, string Kind, string Text, Element El
 
 public sealed class Phone : IDisposable
 {
+    private static Phone? _running;
     private readonly PhoneLoop _loop = new();
     private readonly ConditionalWeakTable<Element, List<(object Item, View View)>> _rows = new();
     private IMauiContext _context = null!;
@@ -47,8 +48,10 @@ public sealed class Phone : IDisposable
     /// Preferences and files live in <paramref name="dataDirectory"/> (default: the user's local app data, so they survive a restart).</summary>
     public static Phone Start(string? dataDirectory = null, Action<string>? log = null)
     {
+        _running?.Dispose();
         var phone = new Phone(dataDirectory ?? Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "BelvaLio.Phone"),
             log ?? Console.WriteLine);
+        _running = phone;
         phone._loop.Invoke(phone.Boot);
         phone.WaitIdle();
         return phone;
@@ -67,22 +70,19 @@ public sealed class Phone : IDisposable
         application.OnCreate();
         Services = application.Services;
         _context = new MauiContext(new PhoneServices(Services, ShowAlert, ShowActionSheet));
-        var app = Services.GetRequiredService<IApplication>();
+        var app = application.Application;
         ((Element)app).Handler = new PhoneHandler(_context);
 
         _activity = new MainActivity();
-        Lifecycle("OnCreate", (object?)null);
+        _activity.PerformCreate(null);
         // MAUI's activity creates the window in its OnCreate.
         _window = app.CreateWindow(new ActivationState(_context));
         ((Element)_window).Handler = new PhoneHandler(_context);
         _window.Created();
-        Lifecycle("OnResume");
+        _activity.PerformResume();
         _window.Activated();
         Realize();
     }
-
-    private void Lifecycle(string method, params object?[] args) =>
-        typeof(MainActivity).GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public)!.Invoke(_activity, args);
 
     /// <summary>Gives the window's pages a handler and realizes the current ShellContent, as MAUI's Android layer does on navigation.
     /// Returns whether anything was new.</summary>
@@ -384,9 +384,22 @@ public sealed class Phone : IDisposable
 
     #endregion
 
+    /// <summary>Turns the phone off: the window is destroyed and the app's process ends, so what the process held goes with it
+    /// (receivers registered by the activity, the app's Ioc container, messenger registrations): a next Start begins afresh.</summary>
     public void Dispose()
     {
+        if (_running != this) return;
+        _running = null;
         try { _loop.Invoke(() => { _window.Deactivated(); _window.Stopped(); _window.Destroying(); }); } catch { }
         _loop.Stop();
+        var registrations = (System.Collections.IList)typeof(Android.Content.Context)
+            .GetField("Registrations", BindingFlags.Static | BindingFlags.NonPublic)!.GetValue(null)!;
+        lock (registrations)
+            foreach (var registration in registrations.Cast<System.Runtime.CompilerServices.ITuple>().Where(r => r[0] == _activity).ToList())
+                registrations.Remove(registration);
+        typeof(CommunityToolkit.Mvvm.DependencyInjection.Ioc).GetField("serviceProvider", BindingFlags.Instance | BindingFlags.NonPublic)!
+            .SetValue(CommunityToolkit.Mvvm.DependencyInjection.Ioc.Default, null);
+        CommunityToolkit.Mvvm.Messaging.WeakReferenceMessenger.Default.Reset();
+        CommunityToolkit.Mvvm.Messaging.StrongReferenceMessenger.Default.Reset();
     }
 }
