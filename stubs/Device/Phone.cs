@@ -24,6 +24,8 @@ public sealed class Phone : IDisposable
     private IMauiContext _context = null!;
     private IWindow _window = null!;
     private MainActivity _activity = null!;
+    private InputView? _focused;
+    private volatile int _modals;
 
     /// <summary>Answers given in advance to the next alerts and action sheets (button text, or its number).</summary>
     public ConcurrentQueue<string> Answers { get; } = new();
@@ -41,13 +43,20 @@ public sealed class Phone : IDisposable
     {
         DataDirectory = Directory.CreateDirectory(dataDirectory).FullName;
         Log = log;
-        _loop.Error += e => { Errors.Add(e); Log($"[phone] the app failed: {e}"); };
+        // An exception escaping the app on the UI thread reaches Android's runtime, which raises UnhandledExceptionRaiser;
+        // unhandled there, the app would crash.
+        _loop.Error += e =>
+        {
+            Errors.Add(e);
+            Log(AndroidEnvironment.RaiseUnhandledException(e) ? $"[phone] the app caught: {e.Message}" : $"[phone] the app crashed: {e}");
+        };
     }
 
     /// <summary>Starts the app as Android does (Application, then its launcher Activity, then MAUI's window) and waits until it is idle.
     /// Preferences and files live in <paramref name="dataDirectory"/> (default: the user's local app data, so they survive a restart).</summary>
     public static Phone Start(string? dataDirectory = null, Action<string>? log = null)
     {
+        _ = HttpListener;
         _running?.Dispose();
         var phone = new Phone(dataDirectory ?? Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "BelvaLio.Phone"),
             log ?? Console.WriteLine);
@@ -72,6 +81,8 @@ public sealed class Phone : IDisposable
         _context = new MauiContext(new PhoneServices(Services, ShowAlert, ShowActionSheet));
         var app = application.Application;
         ((Element)app).Handler = new PhoneHandler(_context);
+        ((Application)app).ModalPushed += (_, _) => _modals++;
+        ((Application)app).ModalPopped += (_, _) => _modals--;
 
         _activity = new MainActivity();
         _activity.PerformCreate(null);
@@ -116,12 +127,35 @@ public sealed class Phone : IDisposable
         while (true)
         {
             var left = end - DateTime.UtcNow;
-            if (left <= TimeSpan.Zero || !_loop.WaitUntil(() => Dialog != null || _loop.IsIdle, left)) return false;
+            if (left <= TimeSpan.Zero || !_loop.WaitUntil(() => Dialog != null || _loop.IsIdle || WaitsOnModal, left)) return false;
             if (Dialog != null) return true;
+            var onModal = !_loop.IsIdle;
             if (_loop.Invoke(Realize)) continue;
+            if (onModal) return true;
             Thread.Sleep(30);
             if (Dialog != null || _loop.IsIdle) return true;
         }
+    }
+
+    /// <summary>A modal page (a popup) is shown and all is quiet (no UI work, no HTTP request): what still runs waits for it to close.</summary>
+    private bool WaitsOnModal => _modals > 0 && Interlocked.Read(ref _httpRequests) == 0 && _loop.IsQuietFor(TimeSpan.FromMilliseconds(300));
+
+    private static long _httpRequests;
+    private static readonly System.Diagnostics.Metrics.MeterListener HttpListener = StartHttpListener();
+
+    /// <summary>Counts the HTTP requests in flight in this process (.NET's http.client.active_requests).</summary>
+    private static System.Diagnostics.Metrics.MeterListener StartHttpListener()
+    {
+        var listener = new System.Diagnostics.Metrics.MeterListener
+        {
+            InstrumentPublished = (instrument, l) =>
+            {
+                if (instrument is { Meter.Name: "System.Net.Http", Name: "http.client.active_requests" }) l.EnableMeasurementEvents(instrument);
+            },
+        };
+        listener.SetMeasurementEventCallback<long>((_, value, _, _) => Interlocked.Add(ref _httpRequests, value));
+        listener.Start();
+        return listener;
     }
 
     /// <summary>Runs <paramref name="action"/> on the UI thread, then waits until the app is idle.</summary>
@@ -151,7 +185,7 @@ public sealed class Phone : IDisposable
         Dialog = dialog;
         if (Answers.TryDequeue(out var answer))
         {
-            Log($"[{dialog.Kind}] {dialog.Title}: {dialog.Message} -> {answer}");
+            Log($"[{dialog.Kind}] {dialog.Title} {dialog.Message} -> {answer}");
             Answer(answer);
         }
     }
@@ -184,7 +218,7 @@ public sealed class Phone : IDisposable
     {
         var page = CurrentPage;
         var text = new System.Text.StringBuilder();
-        text.AppendLine($"==== {page?.Title} ====");
+        text.AppendLine($"==== {(string.IsNullOrEmpty(page?.Title) ? page?.GetType().Name : page.Title)} ====");
         var menu = page?.ToolbarItems.Where(t => !string.IsNullOrEmpty(t.Text)).Select(t => t.Text + (t.IsEnabled ? "" : " (disabled)")).ToList();
         if (menu is { Count: > 0 }) text.AppendLine("  menu: " + string.Join(" | ", menu));
         foreach (var item in ReadItems(page))
@@ -322,6 +356,12 @@ public sealed class Phone : IDisposable
     public void Type(int number, string text) => Run(() =>
     {
         var input = (InputView)Item(number, "entry").Element;
+        if (_focused != input)
+        {
+            if (_focused != null) ((IView)_focused).IsFocused = false;
+            ((IView)input).IsFocused = true;
+            _focused = input;
+        }
         input.Text = text;
         switch (input)
         {

@@ -17,6 +17,7 @@ public sealed class PhoneLoop : SynchronizationContext
     private readonly BlockingCollection<(SendOrPostCallback Callback, object? State)> _queue = new();
     private readonly object _gate = new();
     private int _queued, _operations;
+    private DateTime _lastRun = DateTime.UtcNow;
 
     public Thread Thread { get; }
     public event Action<Exception>? Error;
@@ -31,6 +32,9 @@ public sealed class PhoneLoop : SynchronizationContext
 
     /// <summary>No queued work and no async operation (async void, async command) still running.</summary>
     public bool IsIdle { get { lock (_gate) return _queued == 0 && _operations == 0; } }
+
+    /// <summary>Nothing queued and nothing run for <paramref name="period"/> (async operations may still wait).</summary>
+    public bool IsQuietFor(TimeSpan period) { lock (_gate) return _queued == 0 && DateTime.UtcNow - _lastRun >= period; }
 
     public override void Post(SendOrPostCallback d, object? state)
     {
@@ -78,7 +82,7 @@ public sealed class PhoneLoop : SynchronizationContext
         {
             try { callback(state); }
             catch (Exception e) { Error?.Invoke(e); }
-            finally { lock (_gate) { _queued--; Monitor.PulseAll(_gate); } }
+            finally { lock (_gate) { _queued--; _lastRun = DateTime.UtcNow; Monitor.PulseAll(_gate); } }
         }
     }
 }
