@@ -243,9 +243,11 @@ public sealed class Phone : IDisposable
         void Add(string kind, string? text, Element element, object? row = null, Element? list = null) =>
             items.Add(new ScreenItem(items.Count + 1, kind, text ?? "", element, row, list));
 
-        void Walk(Element element)
+        // The Shell's title bar comes first; its title view is also a logical child of the page.
+        var titleView = page != null ? Shell.GetTitleView(page) : null;
+        void Walk(Element element, bool titleBar = false)
         {
-            if (element is VisualElement { IsVisible: false }) return;
+            if (element is VisualElement { IsVisible: false } || (element == titleView && !titleBar)) return;
             switch (element)
             {
                 case Label label:
@@ -302,6 +304,7 @@ public sealed class Phone : IDisposable
             views.AddRange(kept);
         }
 
+        if (titleView != null) Walk(titleView, titleBar: true);
         if (page != null) Walk(page);
         return items;
     }
