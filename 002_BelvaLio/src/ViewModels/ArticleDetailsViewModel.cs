@@ -4,7 +4,6 @@ using SOLRELIO.GalreVik.Mobile.Common.Services.Dialogs;
 using SOLRELIO.GalreVik.Mobile.Common.ViewModels;
 using SOLRELIO.GalreVik.Mobile.Common.Vmmv.Dialogs;
 using SOLRELIO.GalreVik.Mobile.Common.Vmmv.Navigation;
-using SOLRELIO.GalreVik.Mobile.Common.Vmmv.Prism.Events;
 using MapsterMapper;
 using Microsoft.Extensions.Logging;
 
@@ -63,12 +62,9 @@ public partial class ArticleDetailsViewModel : ViewModelBase,IDialogAware
 
     #region -    IDialogAware implementation
     public event Action<IDialogParameters> RequestClose;
-    public bool CanCloseDialog()
-    {
-        // Closing is allowed only when the dialog host has subscribed to RequestClose, because
-        // nothing else can close the dialog.
-        return RequestClose != null;
-    }
+    // Closing is allowed only when the dialog host has subscribed to RequestClose, because
+    // nothing else can close the dialog.
+    public bool CanCloseDialog => RequestClose != null;
 
     
 
