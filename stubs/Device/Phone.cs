@@ -22,7 +22,7 @@ public sealed class Phone : IDisposable
     private readonly PhoneLoop _loop = new();
     private readonly ConditionalWeakTable<Element, List<(object Item, View View)>> _rows = new();
     private IMauiContext _context = null!;
-    private IWindow _window = null!;
+    private Window _window = null!;
     private MainActivity _activity = null!;
     private InputView? _focused;
     private volatile int _modals;
@@ -38,6 +38,8 @@ public sealed class Phone : IDisposable
     /// <summary>The app's services (MauiApplication.Services).</summary>
     public IServiceProvider Services { get; private set; } = null!;
     public string DataDirectory { get; }
+    /// <summary>The Preferences file in the data directory (a test may fill it with <see cref="FilePreferences"/> before Start).</summary>
+    public const string PreferencesFile = "preferences.json";
 
     private Phone(string dataDirectory, Action<string> log)
     {
@@ -70,7 +72,7 @@ public sealed class Phone : IDisposable
     {
         var dispatcher = new PhoneDispatcher(_loop);
         var version = typeof(Phone).Assembly.GetCustomAttributes<AssemblyMetadataAttribute>().First(a => a.Key == "ApplicationDisplayVersion").Value!;
-        PhoneEssentials.Install(dispatcher, _loop, new FilePreferences(Path.Combine(DataDirectory, "preferences.json")),
+        PhoneEssentials.Install(dispatcher, _loop, new FilePreferences(Path.Combine(DataDirectory, PreferencesFile)),
             new PhoneFileSystem(DataDirectory), new PhoneBrowser(s => Log(s)),
             new PhoneAppInfo(typeof(MainApplication).Assembly.GetName().Name!, Android.App.Application.Context.PackageName, version));
 
@@ -87,11 +89,11 @@ public sealed class Phone : IDisposable
         _activity = new MainActivity();
         _activity.PerformCreate(null);
         // MAUI's activity creates the window in its OnCreate.
-        _window = app.CreateWindow(new ActivationState(_context));
-        ((Element)_window).Handler = new PhoneHandler(_context);
-        _window.Created();
+        _window = (Window)app.CreateWindow(new ActivationState(_context));
+        _window.Handler = new PhoneHandler(_context);
+        ((IWindow)_window).Created();
         _activity.PerformResume();
-        _window.Activated();
+        ((IWindow)_window).Activated();
         Realize();
     }
 
@@ -106,14 +108,14 @@ public sealed class Phone : IDisposable
             e.Handler = new PhoneHandler(_context);
             changed = true;
         }
-        if (_window is Window { Page: Shell shell })
+        if (_window.Page is Shell shell)
         {
             Give(shell);
             if (shell.CurrentItem?.CurrentItem?.CurrentItem is IShellContentController content) Give(content.GetOrCreateContent());
             foreach (var page in shell.Navigation.NavigationStack) Give(page);
         }
-        else Give((_window as Window)?.Page);
-        foreach (var page in ((Window)_window).Navigation.ModalStack) Give(page);
+        else Give(_window.Page);
+        foreach (var page in _window.Navigation.ModalStack) Give(page);
         return changed;
     }
 
@@ -185,7 +187,7 @@ public sealed class Phone : IDisposable
         Dialog = dialog;
         if (Answers.TryDequeue(out var answer))
         {
-            Log($"[{dialog.Kind}] {dialog.Title} {dialog.Message} -> {answer}");
+            Log($"[{dialog.Kind}] {string.Join(" - ", new[] { dialog.Title, dialog.Message }.Where(t => !string.IsNullOrEmpty(t)))} -> {answer}");
             Answer(answer);
         }
     }
@@ -208,7 +210,7 @@ public sealed class Phone : IDisposable
 
     /// <summary>The page on screen: the top modal page if any (popups show as one), else the Shell's current page.</summary>
     public Page? CurrentPage => _loop.Invoke(() =>
-        ((Window)_window).Navigation.ModalStack.LastOrDefault() ?? (((Window)_window).Page is Shell s ? s.CurrentPage : ((Window)_window).Page));
+        _window.Navigation.ModalStack.LastOrDefault() ?? (_window.Page is Shell s ? s.CurrentPage : _window.Page));
 
     /// <summary>The numbered labels, entries, buttons, switches and list rows of the current page, in order.</summary>
     public IReadOnlyList<ScreenItem> Items => _loop.Invoke(() => ReadItems(CurrentPage));
@@ -232,7 +234,7 @@ public sealed class Phone : IDisposable
             } + disabled);
         }
         if (Dialog is { } d)
-            text.AppendLine($"  ** {d.Kind}: {d.Title}{(string.IsNullOrEmpty(d.Message) ? "" : " - " + d.Message)} **  " +
+            text.AppendLine($"  ** {d.Kind}: {string.Join(" - ", new[] { d.Title, d.Message }.Where(t => !string.IsNullOrEmpty(t)))} **  " +
                             string.Join("  ", d.Buttons.Select((b, i) => $"[{i + 1}] {b}")));
         return text.ToString();
     });
@@ -403,7 +405,7 @@ public sealed class Phone : IDisposable
     /// <summary>The back key: the Shell's back (or the page's BackButtonBehavior command), or closing the top modal page.</summary>
     public void Back() => Run(() =>
     {
-        if (!_window.BackButtonClicked()) Log("[phone] back leaves the app: ignored");
+        if (!((IWindow)_window).BackButtonClicked()) Log("[phone] back leaves the app: ignored");
     });
 
     /// <summary>Pulls the first visible RefreshView down: runs its command.</summary>
@@ -433,7 +435,7 @@ public sealed class Phone : IDisposable
     {
         if (_running != this) return;
         _running = null;
-        try { _loop.Invoke(() => { _window.Deactivated(); _window.Stopped(); _window.Destroying(); }); } catch { }
+        try { _loop.Invoke(() => { IWindow window = _window; window.Deactivated(); window.Stopped(); window.Destroying(); }); } catch { }
         _loop.Stop();
         var registrations = (System.Collections.IList)typeof(Android.Content.Context)
             .GetField("Registrations", BindingFlags.Static | BindingFlags.NonPublic)!.GetValue(null)!;
