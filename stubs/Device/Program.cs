@@ -14,10 +14,10 @@ while (Console.ReadLine() is { } line)
     var number = int.TryParse(rest.Split(' ')[0], out var n) ? n : 0;
     try
     {
+        if (line.Equals("quit", StringComparison.OrdinalIgnoreCase)) return;
         if (phone.Dialog != null) { phone.Answer(line); }
         else switch (command.ToLowerInvariant())
         {
-            case "quit": return;
             case "tap": phone.Tap(rest); break;
             case "type": phone.Type(number, rest.IndexOf(' ') is var s and > 0 ? rest[(s + 1)..] : ""); break;
             case "select": phone.Select(number); break;
