@@ -212,7 +212,7 @@ public sealed class Phone : IDisposable
     public Page? CurrentPage => _loop.Invoke(() =>
         _window.Navigation.ModalStack.LastOrDefault() ?? (_window.Page is Shell s ? s.CurrentPage : _window.Page));
 
-    /// <summary>The numbered labels, entries, buttons, switches and list rows of the current page, in order.</summary>
+    /// <summary>The numbered labels, entries, buttons, switches, pickers and list rows of the current page, in order.</summary>
     public IReadOnlyList<ScreenItem> Items => _loop.Invoke(() => ReadItems(CurrentPage));
 
     /// <summary>The screen as text: title, toolbar items, numbered items, and the waiting alert/action sheet.</summary>
@@ -263,6 +263,11 @@ public sealed class Phone : IDisposable
                 case Button button: Add("button", button.Text, button); return;
                 case Switch toggle: Add("switch", toggle.IsToggled ? "on" : "off", toggle); return;
                 case CheckBox check: Add("switch", check.IsChecked ? "on" : "off", check); return;
+                case Picker picker:
+                    // A picker shows its choice, then its items as rows to select.
+                    Add("picker", $"{picker.Title}: {picker.SelectedItem switch { null => "-", var i => picker.Items[picker.SelectedIndex] }}", picker);
+                    for (var i = 0; i < picker.Items.Count; i++) Add("row", picker.Items[i], picker, i, picker);
+                    return;
                 case ItemsView list: Rows(list, list.ItemsSource, list.ItemTemplate, list.EmptyView); return;
                 case ListView list: Rows(list, list.ItemsSource, list.ItemTemplate, null); return;
             }
@@ -385,6 +390,7 @@ public sealed class Phone : IDisposable
             case SelectableItemsView { SelectionMode: SelectionMode.Single } list: list.SelectedItem = row.Row; break;
             case SelectableItemsView { SelectionMode: SelectionMode.Multiple } list: list.SelectedItems.Add(row.Row!); break;
             case ListView list: list.SelectedItem = row.Row; break;
+            case Picker picker: picker.SelectedIndex = (int)row.Row!; break;
             default:
                 var tap = TapGesture(row.Element) ?? throw new InvalidOperationException("This row cannot be touched.");
                 SendTapped(tap, (View)row.Element);
