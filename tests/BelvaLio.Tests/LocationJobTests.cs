@@ -220,7 +220,7 @@ public class LocationJobTests
         using var app = Open("LOC-A01", d => (d.Groups[0].StartDate, d.Groups[0].EndDate) = (ServerData.Now().AddDays(-45), ServerData.Now().AddDays(-15)));
         Assert.Contains("started 45 days ago", app.Screen);
 
-        app.Phone.Menu("Description");
+        app.Phone.Menu("Print label");
         lock (app.Data)
             Assert.Equal(("20000000-0000-0000-0000-000000000001", "CasierLabel"), (app.Data.PrintJobs.Single().ResourceId.ToLowerInvariant(), app.Data.PrintJobs.Single().ResourceType));
 
