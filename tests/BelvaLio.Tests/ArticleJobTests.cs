@@ -166,6 +166,11 @@ public class ArticleJobTests
         Assert.Contains("Description must not exceed 100 characters.", app.Screen);
 
         app.Phone.Type(app.Item("xxx", "entry"), "Claw hammer");
+        Pick(app, 0, "Colour / size");
+        app.Phone.Tap("Create an article");
+        Assert.Contains("Colour is required.", app.Screen);
+        app.Phone.Tap("X");
+
         app.Phone.Type(app.Item("(Barcode)"), "2000000000015");
         app.Phone.Tap("Create an article");
         Assert.Equal("STO • A01", app.Title);
