@@ -263,6 +263,10 @@ public sealed class Phone : IDisposable
                 case Button button: Add("button", button.Text, button); return;
                 case Switch toggle: Add("switch", toggle.IsToggled ? "on" : "off", toggle); return;
                 case CheckBox check: Add("switch", check.IsChecked ? "on" : "off", check); return;
+                case GraphicsView graphic when SemanticProperties.GetDescription(graphic) is { Length: > 0 } description:
+                    // A drawing shows as the text a screen reader reads for it.
+                    Add("label", description, graphic);
+                    return;
                 case Picker picker:
                     // A picker shows its choice, then its items as rows to select.
                     Add("picker", $"{picker.Title}: {picker.SelectedItem switch { null => "-", var i => picker.Items[picker.SelectedIndex] }}", picker);

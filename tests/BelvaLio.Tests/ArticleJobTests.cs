@@ -1,4 +1,3 @@
-using BelvaLio.Components.Indicator;
 using Microsoft.Maui;
 using Microsoft.Maui.Controls;
 using Plugin.Maui.Audio;
@@ -29,20 +28,16 @@ public class ArticleJobTests
         return items[items.FindIndex(i => i.Text.StartsWith(label)) + 1].Text;
     }
 
-    /// <summary>The visible <typeparamref name="T"/> of the page on screen; call on the UI thread.</summary>
-    private static List<T> OnScreen<T>(AppSession app) where T : VisualElement =>
-        ((IVisualTreeElement)app.Phone.CurrentPage).GetVisualTreeDescendants().OfType<T>().Where(v => v.IsVisible).ToList();
-
-    /// <summary>The phone stand-in neither shows nor touches a Picker: choose as Android's picker does, by setting the
-    /// Picker's SelectedIndex on the UI thread (waiting for its list, which the dialog may load in the background).</summary>
-    private static void Pick(AppSession app, int picker, string text)
+    /// <summary>Chooses the picker item <paramref name="text"/> (the phone lists a picker's items as rows); the dialog
+    /// may still be loading the next picker's items.</summary>
+    private static void Pick(AppSession app, string text)
     {
-        for (var tries = 0; !app.Phone.Run(() => OnScreen<Picker>(app)[picker] is var p
-                 && p.Items.IndexOf(p.Items.FirstOrDefault(i => i.Contains(text))) is var n and >= 0 && (p.SelectedIndex = n) >= 0); tries++)
+        for (var tries = 0; !app.Phone.Items.Any(i => i.Kind == "row" && i.Text == text); tries++)
         {
-            Assert.True(tries < 50, $"no '{text}' in picker {picker}");
+            Assert.True(tries < 50, $"no '{text}' to pick");
             Thread.Sleep(100);
         }
+        app.Phone.Select(app.Phone.Items.First(i => i.Kind == "row" && i.Text == text).Number);
     }
 
     [Fact]
@@ -54,14 +49,14 @@ public class ArticleJobTests
         Assert.Equal("5.00", After(app, "Expected in the bin"));
 
         // One match with variants: one picker per variant level.
-        app.Phone.Type(1, "TSHIRT");
+        app.Phone.Type(2, "TSHIRT");
         app.Phone.Select(app.Item("Blue", "row"));
         app.Phone.Select(app.Item("Medium", "row"));
         Assert.Contains("T-shirt • BLU • M", app.Screen);
         Assert.Equal("4.00", After(app, "Expected in the bin"));
 
         // Several matches: the browse page, then the use-by/lot dialog of the chosen one.
-        app.Phone.Type(1, "T");
+        app.Phone.Type(2, "T");
         Assert.Equal("Find an article", app.Title);
         app.Phone.Select(app.Item("YOGURT", "row"));
         app.Phone.Select(app.Item("B12", "row"));
@@ -72,7 +67,7 @@ public class ArticleJobTests
 
         // None: a beep and a message; the article shown stays.
         var beeps = AudioManager.Current.PlayCount;
-        app.Phone.Type(1, "NO SUCH THING");
+        app.Phone.Type(2, "NO SUCH THING");
         Assert.Contains("Unknown article: NO SUCH THING", app.Screen);
         Assert.Contains("Yogurt", app.Screen);
         Assert.Equal(beeps + 1, AudioManager.Current.PlayCount);
@@ -90,7 +85,7 @@ public class ArticleJobTests
 
         Assert.Equal("4.00", After(app, "Counted on"));
         Assert.Equal("STO • A01", After(app, "Default bin"));
-        Assert.Equal(0.2, app.Phone.Run(() => OnScreen<QuantityIndicator>(app).Single().ProgressPercent), 3);
+        Assert.Contains(app.Phone.Items, i => i.Text == "20 %");
         lock (app.Data)
         {
             var count = Assert.Single(app.Data.Counts);
@@ -109,7 +104,7 @@ public class ArticleJobTests
     public void Details_show_the_stock_figures_of_the_lot()
     {
         using var app = Counting();
-        app.Phone.Type(1, "SCREW");
+        app.Phone.Type(2, "SCREW");
         app.Phone.Tap("Tap to see the details");
         Assert.Equal("SCREW-M4", After(app, "Reference"));
         Assert.Equal("12.00", After(app, "Stock"));
@@ -124,8 +119,8 @@ public class ArticleJobTests
         using var app = Counting();
         app.Phone.Scan("LOT-TSHIRT-RED-S");
         app.Phone.Menu("Change variant");
-        Pick(app, 0, "BLU");
-        Pick(app, 1, "M");
+        Pick(app, "Blue (BLU)");
+        Pick(app, "Medium (M)");
         app.Phone.Tap("OK");
         Assert.Contains("T-shirt • BLU • M", app.Screen);
         Assert.Equal("4.00", After(app, "Expected in the bin"));
@@ -166,7 +161,7 @@ public class ArticleJobTests
         Assert.Contains("Description must not exceed 100 characters.", app.Screen);
 
         app.Phone.Type(app.Item("xxx", "entry"), "Claw hammer");
-        Pick(app, 0, "Colour / size");
+        Pick(app, "Colour / size");
         app.Phone.Tap("Create an article");
         Assert.Contains("Colour is required.", app.Screen);
         app.Phone.Tap("X");
@@ -186,12 +181,11 @@ public class ArticleJobTests
     public void Label_bin_content_and_back()
     {
         using var app = Counting();
-        app.Phone.Type(1, "SCREW");
+        app.Phone.Type(2, "SCREW");
         app.Phone.Menu(CommonResources.Label);
         lock (app.Data) Assert.Equal((Screw.ToString(), "ArticleLabel"), (Assert.Single(app.Data.PrintJobs).ResourceId, app.Data.PrintJobs[0].ResourceType));
 
-        // The gauge is drawn, so the phone stand-in cannot touch it: run the tap its recognizer would run.
-        app.Phone.Run(() => OnScreen<QuantityIndicator>(app).Single().ClickCommand.Execute(null));
+        app.Phone.Tap("0 %");
         app.Phone.Select(app.Item("Wood glue", "row"));
         Assert.Equal("STO • A01", app.Title);
         Assert.Contains("Lot : L2301", app.Screen);
@@ -205,10 +199,10 @@ public class ArticleJobTests
     {
         using var app = Counting();
         app.Phone.Scan("LOT-TSHIRT-RED-S");
-        app.Phone.Type(1, "TSHIRT");
+        app.Phone.Type(2, "TSHIRT");
         app.Phone.Tap("Cancel");
         Assert.Contains("T-shirt • RED • S", app.Screen);
-        app.Phone.Type(1, "SCREW");
+        app.Phone.Type(2, "SCREW");
         Assert.Contains("Screw M4x20", app.Screen);
     }
 
@@ -216,7 +210,7 @@ public class ArticleJobTests
     public void A_count_never_goes_below_zero_and_zero_is_a_count()
     {
         using var app = Counting();
-        app.Phone.Type(1, "SCREW");
+        app.Phone.Type(2, "SCREW");
         app.Phone.Tap("-");
         Assert.Equal("0", After(app, "Quantity"));
         app.Phone.Tap("Apply");

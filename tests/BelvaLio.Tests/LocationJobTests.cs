@@ -1,4 +1,3 @@
-using BelvaLio.Components.Indicator;
 using BelvaLio.Models;
 using BelvaLio.Views;
 using Stubs.Server;
@@ -54,7 +53,7 @@ public class LocationJobTests
         lock (app.Data) app.Data.Counts.Add(new InvCount { GroupId = 1, IdArticle = Glue, NumLot = "L2302", CodeStock = "RES", CodeCasier = "R01", Qu = 18 });
         app.Phone.Refresh();
         Assert.Equal(("1", "1"), (Value(app, "Article lots counted"), Value(app, "Article lots left to count")));
-        Assert.Equal(0.5, app.Phone.Run(() => app.Phone.CurrentPage!.GetVisualTreeDescendants().OfType<QuantityIndicator>().Single().ProgressPercent));
+        Assert.Contains(app.Phone.Items, i => i.Text == "50 %");
 
         app.Phone.Type(1, "0000000000000");
         Assert.Contains("Unknown bin barcode: 0000000000000", app.Screen);
@@ -70,7 +69,7 @@ public class LocationJobTests
             for (var i = 0; i < 120; i++) d.Casiers.Add(new Casier { CodeStock = "STO", CodeCasier = $"Z{i:000}" });
         });
         app.Phone.Tap("...");
-        Assert.Equal(["STO • A01 | 0 / 5", "STO • A02 | 0 / 4"], Rows(app));
+        Assert.Equal(["STO • A01 | 0 / 5 | 0 %", "STO • A02 | 0 / 4 | 0 %"], Rows(app));
 
         app.Phone.Toggle(app.Item("Closed") + 1);
         Assert.Contains(Rows(app), r => r.StartsWith("RES • R01 | Closed"));
@@ -81,7 +80,7 @@ public class LocationJobTests
         Assert.Equal(124, Rows(app).Count);
 
         app.Phone.Type(1, "a0 sTo");
-        Assert.Equal(["STO • A01 | 0 / 5", "STO • A02 | 0 / 4"], Rows(app));
+        Assert.Equal(["STO • A01 | 0 / 5 | 0 %", "STO • A02 | 0 / 4 | 0 %"], Rows(app));
         app.Phone.Select(app.Item("STO • A02", "row"));
         Assert.IsType<CasierPage>(app.Phone.CurrentPage);
         Assert.Equal("STO • A02", app.Title);

@@ -47,6 +47,7 @@ public class QuantityIndicator : ContentView
             HorizontalOptions = LayoutOptions.Center
         };
         Content = _graphicsView;
+        SemanticProperties.SetDescription(_graphicsView, PercentText);
     }
 
     public double IndicatorWidth
@@ -106,7 +107,12 @@ public class QuantityIndicator : ContentView
     private string PercentText => $"{Math.Round(Math.Clamp(ProgressPercent, 0, 1) * 100)} %";
 
     private static void Redraw(BindableObject bindable, object oldValue, object newValue)
-        => ((QuantityIndicator)bindable)._graphicsView.Invalidate();
+    {
+        var indicator = (QuantityIndicator)bindable;
+        // The drawn percentage is also the gauge's description, as screen readers read it.
+        SemanticProperties.SetDescription(indicator._graphicsView, indicator.PercentText);
+        indicator._graphicsView.Invalidate();
+    }
 
     /// <summary>
     /// The gauge takes taps only while it has a command, so inside a list row without one the tap
