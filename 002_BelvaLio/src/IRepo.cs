@@ -6,11 +6,11 @@ namespace BelvaLio {
 
         Task CloseCasierAllAsync( string codeStock, string codeCasier );
 
-        Task ReloadStoreAsync();
-
         /// <summary>
         /// Returns the articles still to close for the given stock and locker.
         /// </summary>
+        Task ReloadStoreAsync();
+
         Task<InventArtToCloseBundle> StartCloseLockerAsync(
             string codeStock, string codeCasier );
     }

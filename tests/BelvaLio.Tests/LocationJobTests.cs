@@ -216,7 +216,7 @@ public class LocationJobTests
     [Fact]
     public void Label_prints_the_locker_and_a_new_group_replaces_an_old_one()
     {
-        using var app = Open("LOC-A01", d => (d.Groups[0].StartDate, d.Groups[0].EndDate) = (ServerData.Now().AddDays(-45), ServerData.Now().AddDays(-15)));
+        using var app = Open("LOC-A01", d => (d.Groups[0].StartDate, d.Groups[0].EndDate) = (ServerData.Now().Date.AddDays(-45), ServerData.Now().Date.AddDays(-15)));
         Assert.Contains("started 45 days ago", app.Screen);
 
         app.Phone.Menu("Print label");

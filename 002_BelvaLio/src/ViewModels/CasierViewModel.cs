@@ -477,7 +477,7 @@ public partial class CasierViewModel : SignedInViewModelBase
         ClosedText = IsClosed ? BelvaLio.Properties.Resources.LockerIsClosed : IsClosing ? BelvaLio.Properties.Resources.LockerIsClosing : null;
 
         // The group texts, as on HomePage.
-        var nbJours = DateTime.Today.Subtract(_localStore.InvGroup.StartDate.Date).TotalDays;
+        var nbJours = DateTime.Today.Subtract(_localStore.InvGroup.StartDate).TotalDays;
         InvGroupExpired = _localStore.InvGroup.Status == InvGroupStatus.Expired;
         InvGroupWarningTest = _localStore.InvGroup.Status switch
         {

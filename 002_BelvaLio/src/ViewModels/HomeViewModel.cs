@@ -252,9 +252,9 @@ namespace BelvaLio.ViewModels
         private void MapData()
         {
             var today = DateTime.Today;
-            // Calendar days elapsed: the start's time of day is dropped, so a start 10 days ago
-            // gives 10 whatever its hour.
-            var nbJours = today.Subtract(_localStore.InvGroup.StartDate.Date).TotalDays;
+            // These are whole days elapsed, truncated by the int casts below. A start 10 days ago
+            // at midnight gives 10, but one at 08:00 gives 9.67, shown as 9.
+            var nbJours = today.Subtract(_localStore.InvGroup.StartDate).TotalDays;
             InvGroupExpired = _localStore.InvGroup.Status == InvGroupStatus.Expired;
             // Admins and other users get different texts, each formatted with the day count; any
             // other status hides the warning.
