@@ -232,9 +232,7 @@ public partial class CasierContentViewModel : ViewModelBase
     private void ApplyFilter()
     {
         // An empty search shows the whole source list unfiltered. ApplyFilter can run from
-        // OnSearchChanged before LoadData has filled _artStocksSource: LoadData filters then.
-        if (_artStocksSource == null)
-            return;
+        // OnSearchChanged before LoadData has filled _artStocksSource.
         if (string.IsNullOrEmpty(Search))
             ArtStocks.ReplaceRange(_artStocksSource);
         else
