@@ -16,11 +16,9 @@ public class ViewModelLifecycleBehavior : Behavior<ContentPage>
 
     public ViewModelLifecycleBehavior()
     {
-        // The service is resolved at construction from the provider the view models come from
-        // (the application's, see IServicesAware), or from Ioc.Default when the application
-        // exposes none; it must be registered before the page creates this behavior.
-        _navigationService = (Application.Current as IServicesAware)?.Services?.GetService<INavigationService>()
-            ?? Ioc.Default.GetRequiredService<INavigationService>();
+        // The service is resolved at construction, so Ioc.Default must be configured with an
+        // INavigationService before the page creates this behavior, or GetRequiredService throws.
+        _navigationService = Ioc.Default.GetRequiredService<INavigationService>();
     }
 
     protected override void OnAttachedTo(ContentPage bindable)
