@@ -1,8 +1,10 @@
+using Microsoft.Extensions.DependencyInjection;
 using SOLRELIO.GalreVik.Mobile.Common;
 using SOLRELIO.GalreVik.Mobile.Common.Models;
 using SOLRELIO.GalreVik.Mobile.Common.Vmmv.Dialogs;
 using SOLRELIO.GalreVik.Mobile.Common.Vmmv.Navigation;
 using SOLRELIO.Sys;
+using NavigationMode = SOLRELIO.GalreVik.Mobile.Common.NavigationMode;
 
 namespace BelvaLio.Tests;
 
@@ -35,5 +37,19 @@ public class CommonRulesTests
         Assert.Null(parameters.GetValue<string>("CodeBar"));
         Assert.Equal(3, parameters.GetValue<int>("Count"));
         Assert.Equal(0, new DialogParameters().Count);
+    }
+
+    [Fact]
+    public void The_navigation_service_stamps_a_push_as_new_and_a_return_as_back()
+    {
+        using var app = AppSession.Start(user: null);
+        var navigation = app.Phone.Services.GetRequiredService<INavigationService>();
+        NavigationParameters forward = new(), back = new();
+
+        app.Phone.Run(() => navigation.Navigate2Async("AppSettingsPage", forward));
+        Assert.Equal("Settings", app.Title);
+        app.Phone.Run(() => navigation.GoBackAsync(back));
+        Assert.Equal("Sign in", app.Title);
+        Assert.Equal((NavigationMode.New, NavigationMode.Back), (forward.GetNavigationMode(), back.GetNavigationMode()));
     }
 }
