@@ -69,6 +69,7 @@ public sealed class AppSession : IDisposable
     public void Dispose()
     {
         Phone.Dispose();
+        Directory.Delete(Phone.DataDirectory, true);
         Server.StopAsync().GetAwaiter().GetResult();
         Server.DisposeAsync().AsTask().GetAwaiter().GetResult();
     }
