@@ -1,25 +1,14 @@
 using System.Globalization;
-using CommunityToolkit.Mvvm.ComponentModel;
 using CommunityToolkit.Mvvm.DependencyInjection;
-using CommunityToolkit.Mvvm.Input;
 using CommunityToolkit.Mvvm.Messaging;
-using SOLRELIO.GalreVik.Mobile.Common;
-using SOLRELIO.GalreVik.Mobile.Common.AppHelpers;
 using SOLRELIO.GalreVik.Mobile.Common.Audio;
 using SOLRELIO.GalreVik.Mobile.Common.Controllers;
 using SOLRELIO.GalreVik.Mobile.Common.Extensions;
 using SOLRELIO.GalreVik.Mobile.Common.Models;
 using SOLRELIO.GalreVik.Mobile.Common.Scanning;
-using SOLRELIO.GalreVik.Mobile.Common.Services.Dialogs;
-using SOLRELIO.GalreVik.Mobile.Common.ViewModels;
 using SOLRELIO.GalreVik.Mobile.Common.Vmmv.Dialogs;
 using SOLRELIO.GalreVik.Mobile.Common.Vmmv.Messages;
-using SOLRELIO.GalreVik.Mobile.Common.Vmmv.Navigation;
-using SOLRELIO.GalreVik.Mobile.Common.Xamlib;
-using BelvaLio.Models;
 using MapsterMapper;
-using Microsoft.Extensions.Logging;
-using Microsoft.Maui.Graphics;
 using CommonResources = SOLRELIO.GalreVik.Mobile.Common.Properties.Resources;
 
 namespace BelvaLio.ViewModels
@@ -501,7 +490,6 @@ namespace BelvaLio.ViewModels
         [RelayCommand(CanExecute = nameof(CanExecuteApplyCommand))]
         private async Task Apply()
         {
-            // Re-entry guard for the debounce.
             if (!CanNavigate)
             {
                 return;
@@ -599,7 +587,7 @@ namespace BelvaLio.ViewModels
             _mapper = mapper;
             _logger = logger;
 
-            // The scanner that the app enables is the one of the global container.
+            // As AssociateCodeBarViewModel does, audio and scanner come from Ioc.Default.
             _audioService = Ioc.Default.GetRequiredService<IAudioService>();
             _scanner = Ioc.Default.GetRequiredService<IScannerService>();
 

@@ -5,7 +5,6 @@ using SOLRELIO.GalreVik.Mobile.Common.Services.Dialogs;
 using SOLRELIO.GalreVik.Mobile.Common.Vmmv.Navigation;
 using BelvaLio.Models;
 using BelvaLio.Views;
-using CommunityToolkit.Mvvm.Input;
 
 namespace BelvaLio.ViewModels
 {
