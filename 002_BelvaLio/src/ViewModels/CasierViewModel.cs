@@ -26,7 +26,8 @@ public partial class CasierViewModel : SignedInViewModelBase
     #region Bindable Properties
 
     /// <summary>
-    /// Set by MapData from the local store, not by the mapping: it must follow the locker.
+    /// Set by MapData from the local store: the mapping runs only when there is a locker, so it
+    /// alone would never clear it.
     /// </summary>
     [ObservableProperty]
     [NotifyCanExecuteChangedFor(nameof(SeeContentCommand))]
