@@ -115,26 +115,21 @@ public class QuantityIndicator : ContentView
     }
 
     /// <summary>
-    /// The gauge takes taps only while it has a command, so inside a list row without one the tap
+    /// The gauge takes taps only once it has a command, so inside a list row without one the tap
     /// still selects the row.
     /// </summary>
     private void OnClickCommandChanged()
     {
-        if (ClickCommand != null && _tap == null)
+        if (_tap != null)
+            return;
+
+        _tap = new TapGestureRecognizer();
+        _tap.Tapped += (s, e) =>
         {
-            _tap = new TapGestureRecognizer();
-            _tap.Tapped += (s, e) =>
-            {
-                if (ClickCommand?.CanExecute(null) == true)
-                    ClickCommand.Execute(null);
-            };
-            GestureRecognizers.Add(_tap);
-        }
-        else if (ClickCommand == null && _tap != null)
-        {
-            GestureRecognizers.Remove(_tap);
-            _tap = null;
-        }
+            if (ClickCommand?.CanExecute(null) == true)
+                ClickCommand.Execute(null);
+        };
+        GestureRecognizers.Add(_tap);
     }
 
     private sealed class RingDrawable(QuantityIndicator owner) : IDrawable
