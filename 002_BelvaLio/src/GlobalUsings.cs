@@ -1,4 +1,4 @@
-// Namespaces for the files that carry no using directives of their own (CasierContentViewModel).
+// Namespaces the view models share; CasierContentViewModel has no using directives of its own.
 // SOLRELIO.GalreVik.Mobile.Common.Properties is not here: with BelvaLio.Properties imported by
 // other files, an unqualified Resources would become ambiguous there.
 global using CommunityToolkit.Mvvm.ComponentModel;
