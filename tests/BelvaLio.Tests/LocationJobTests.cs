@@ -56,7 +56,7 @@ public class LocationJobTests
         Assert.Contains(app.Phone.Items, i => i.Text == "50 %");
 
         app.Phone.Type(1, "0000000000000");
-        Assert.Contains("Unknown bin barcode: 0000000000000", app.Screen);
+        Assert.Contains("Unknown barcode 0000000000000", app.Screen);
         Assert.Equal("RES • R01", app.Title);
     }
 

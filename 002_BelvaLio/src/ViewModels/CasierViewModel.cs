@@ -165,7 +165,7 @@ public partial class CasierViewModel : SignedInViewModelBase
             {
                 var casier = await _proxy.GetCasierByCbAsync(codeBar);
                 if (casier == null)
-                    Message = string.Format(BelvaLio.Properties.Resources.ErrUnknownLocker, codeBar);
+                    Message = string.Format(CommonResources.UnknownArticleCodeBar, codeBar);
                 else
                     await SelectLocker(casier.CodeStock, casier.CodeCasier);
             }
