@@ -10,17 +10,6 @@ public abstract class ParametersBase : IEnumerable<KeyValuePair<string, object>>
 {
     private readonly Dictionary<string, object> _values = new(StringComparer.Ordinal);
 
-    protected ParametersBase()
-    {
-    }
-
-    protected ParametersBase(IEnumerable<KeyValuePair<string, object>>? values)
-    {
-        if (values == null) return;
-        foreach (var value in values)
-            _values[value.Key] = value.Value;
-    }
-
     public int Count => _values.Count;
 
     /// <summary>
@@ -40,18 +29,10 @@ public abstract class ParametersBase : IEnumerable<KeyValuePair<string, object>>
         // A null value (for example an unset Guid?) reads as default, also for value types.
         if (stored == null)
             return true;
-        if (stored is T typed)
-        {
-            value = typed;
-            return true;
-        }
-        var target = Nullable.GetUnderlyingType(typeof(T)) ?? typeof(T);
-        if (stored is IConvertible && typeof(IConvertible).IsAssignableFrom(target))
-        {
-            value = (T)Convert.ChangeType(stored, target);
-            return true;
-        }
-        return false;
+        if (stored is not T typed)
+            return false;
+        value = typed;
+        return true;
     }
 
     public IEnumerator<KeyValuePair<string, object>> GetEnumerator() => _values.GetEnumerator();

@@ -4,7 +4,7 @@ namespace SOLRELIO.GalreVik.Mobile.Common.Vmmv.Dialogs;
 /// Parameters passed to a dialog and returned by it. GetValue returns the default of
 /// <typeparamref name="T"/> for a missing key or a null value.
 /// </summary>
-public interface IDialogParameters : IEnumerable<KeyValuePair<string, object>>
+public interface IDialogParameters
 {
     int Count { get; }
 

@@ -4,7 +4,7 @@ namespace SOLRELIO.GalreVik.Mobile.Common.Vmmv.Navigation;
 /// Parameters handed to a view model's OnNavigatedTo/OnNavigatedFrom. GetValue returns the default
 /// of <typeparamref name="T"/> for a missing key.
 /// </summary>
-public interface INavigationParameters : IEnumerable<KeyValuePair<string, object>>
+public interface INavigationParameters
 {
     bool ContainsKey(string key);
 

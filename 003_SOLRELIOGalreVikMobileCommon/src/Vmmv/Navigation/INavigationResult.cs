@@ -1,14 +1,8 @@
 namespace SOLRELIO.GalreVik.Mobile.Common.Vmmv.Navigation;
 
-public interface INavigationResult
-{
-    /// <summary>
-    /// True once the navigation has completed; failures are thrown to the caller.
-    /// </summary>
-    bool Success { get; }
-}
+/// <summary>
+/// Result of a navigation; no caller reads it, failures are thrown to the caller.
+/// </summary>
+public interface INavigationResult;
 
-internal class NavigationResult(bool success) : INavigationResult
-{
-    public bool Success { get; } = success;
-}
+internal class NavigationResult : INavigationResult;

@@ -2,14 +2,6 @@ namespace SOLRELIO.GalreVik.Mobile.Common.Vmmv.Navigation;
 
 public class NavigationParameters : ParametersBase, INavigationParameters
 {
-    public NavigationParameters()
-    {
-    }
-
-    public NavigationParameters(IEnumerable<KeyValuePair<string, object>>? values) : base(values)
-    {
-    }
-
     /// <summary>
     /// Set by the navigation service when it navigates with these parameters; read through
     /// <see cref="NavigationParametersExtensions.GetNavigationMode"/>.

@@ -18,7 +18,7 @@ public class ShellNavigationService : INavigationService
     public async Task<INavigationResult> Navigate2Async(string name, INavigationParameters parameters = null)
     {
         await GoToAsync(name, parameters, NavigationMode.New);
-        return new NavigationResult(true);
+        return new NavigationResult();
     }
 
     public async Task<INavigationResult> Navigate2NewRootAsync(string path, INavigationParameters parameters = null)
@@ -34,13 +34,13 @@ public class ShellNavigationService : INavigationService
             await GoToAsync("//" + segments[0], null, NavigationMode.New);
             await GoToAsync(string.Join('/', segments.Skip(1)), parameters, NavigationMode.New);
         }
-        return new NavigationResult(true);
+        return new NavigationResult();
     }
 
     public async Task<INavigationResult> GoBackAsync(INavigationParameters parameters = null)
     {
         await GoToAsync("..", parameters, NavigationMode.Back);
-        return new NavigationResult(true);
+        return new NavigationResult();
     }
 
     private async Task GoToAsync(string route, INavigationParameters? parameters, NavigationMode mode)
@@ -61,7 +61,7 @@ public class ShellNavigationService : INavigationService
 
     private static NavigationParameters Stamp(INavigationParameters? parameters, NavigationMode mode)
     {
-        var stamped = parameters as NavigationParameters ?? new NavigationParameters(parameters);
+        var stamped = parameters as NavigationParameters ?? new NavigationParameters();
         stamped.NavigationMode = mode;
         return stamped;
     }
