@@ -1,4 +1,3 @@
-using CommunityToolkit.Maui.Views;
 using Mapster;
 using MapsterMapper;
 using SOLRELIO.GalreVik.Mobile.Common.Audio;
@@ -10,6 +9,7 @@ using SOLRELIO.GalreVik.Mobile.Common.Services;
 using SOLRELIO.GalreVik.Mobile.Common.Services.Dialogs;
 using SOLRELIO.GalreVik.Mobile.Common.Services.SignIn;
 using SOLRELIO.GalreVik.Mobile.Common.ViewModels;
+using SOLRELIO.GalreVik.Mobile.Common.Views;
 using SOLRELIO.GalreVik.Mobile.Common.Vmmv.Dialogs;
 using SOLRELIO.GalreVik.Mobile.Common.Vmmv.Navigation;
 
@@ -27,25 +27,15 @@ public static partial class ServiceCollectionExtensions
     public static IServiceCollection AddNavigation(this IServiceCollection services)
     {
         services.AddSingleton<INavigationService, ShellNavigationService>();
-        // The names are collected on first use, so views registered after this call are found.
-        services.AddSingleton<IDialogService>(sp => new DialogService(sp, () => GetDialogTypes(services)));
+        // The registrations are searched when a dialog is shown, so views registered after this
+        // call are found.
+        services.AddSingleton<IDialogService>(sp => new DialogService(sp, services));
         return services;
     }
 
-    private static IReadOnlyDictionary<string, Type> GetDialogTypes(IServiceCollection services)
-    {
-        var dialogTypes = new Dictionary<string, Type>();
-        foreach (var descriptor in services)
-        {
-            if (descriptor.ServiceType.IsSubclassOf(typeof(Popup)))
-                dialogTypes[descriptor.ServiceType.Name] = descriptor.ServiceType;
-        }
-        return dialogTypes;
-    }
-
     /// <summary>
-    /// Settings, signed-in context, sign-in, scanner, page dialogs, sound, the article controller
-    /// and the common view models.
+    /// Settings, signed-in context, sign-in, scanner, page dialogs, sound, the article controller,
+    /// the common view models, pages, parts and dialog views.
     /// </summary>
     public static IServiceCollection AddSolrelioCommon(this IServiceCollection services)
     {
@@ -64,8 +54,22 @@ public static partial class ServiceCollectionExtensions
                 .AddTransient<BrowseCasiersViewModel>()
                 .AddTransient<ElementVentilPickerViewModel>()
                 .AddTransient<EditVentilViewModel>()
-                .AddTransient<EditSerialLotViewModel>();
-        services.AddCommonViews();
+                .AddTransient<EditSerialLotViewModel>()
+                .AddTransient<AppSettingsViewModel>()
+                .AddTransient<BrowseArticlesViewModel>()
+                .AddTransient<IBrowseArticlesBehavior, BrowseArticlesBehavior>();
+
+        services.AddTransient<ErrorPage>()
+                .AddTransient<AppSettingsPage>()
+                .AddTransient<BrowseArticlesPage>()
+                .AddTransient<AssociateCodeBarPage>()
+                .AddTransient<CreateArticlePage>()
+                .AddTransient<AppFooterPart>()
+                .AddTransient<CasierCbEntryPart>()
+                .AddTransient<ArticleSearchEntryPart>()
+                .AddTransient<ElementVentilPickerView>()
+                .AddTransient<EditVentilView>()
+                .AddTransient<EditSerialLotView>();
         return services;
     }
 
@@ -82,9 +86,6 @@ public static partial class ServiceCollectionExtensions
 
         TypeAdapterConfig<ArticleListItemDto, ArticleListItem>.NewConfig()
             .Map(dst => dst.IsPubSurCow, src => src.PublierSurCow != 0);
-
-        // By name; the image is not mapped, the view model keeps its placeholder.
-        TypeAdapterConfig<ArticleInfo, AssociateCodeBarViewModel>.NewConfig();
 
         services.AddSingleton<IMapper>(new Mapper(TypeAdapterConfig.GlobalSettings));
         return services;

@@ -9,20 +9,20 @@ namespace SOLRELIO.GalreVik.Mobile.Common.Vmmv.Dialogs;
 public class DialogService : IDialogService
 {
     private readonly IServiceProvider _services;
-    private readonly Lazy<IReadOnlyDictionary<string, Type>> _dialogTypes;
+    private readonly IEnumerable<ServiceDescriptor> _registrations;
 
     /// <param name="services">The provider the popups are resolved from.</param>
-    /// <param name="dialogTypes">Gives the popup type registered under each dialog name.</param>
-    public DialogService(IServiceProvider services, Func<IReadOnlyDictionary<string, Type>> dialogTypes)
+    /// <param name="registrations">The registrations, searched for the popup type named as the dialog.</param>
+    public DialogService(IServiceProvider services, IEnumerable<ServiceDescriptor> registrations)
     {
         _services = services;
-        _dialogTypes = new Lazy<IReadOnlyDictionary<string, Type>>(dialogTypes);
+        _registrations = registrations;
     }
 
     public async Task<IDialogResult> ShowDialog2Async(string name, IDialogParameters parameters)
     {
-        if (!_dialogTypes.Value.TryGetValue(name, out var dialogType))
-            throw new InvalidOperationException($"No dialog view is registered under the name '{name}'.");
+        var dialogType = _registrations.Select(d => d.ServiceType).FirstOrDefault(t => t.Name == name && t.IsSubclassOf(typeof(Popup)))
+            ?? throw new InvalidOperationException($"No dialog view is registered under the name '{name}'.");
         var popup = (Popup)_services.GetRequiredService(dialogType);
         var dialogAware = popup.BindingContext as IDialogAware
             ?? throw new InvalidOperationException($"The binding context of '{name}' is not an IDialogAware view model.");
