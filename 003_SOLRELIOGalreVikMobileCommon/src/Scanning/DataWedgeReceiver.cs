@@ -20,9 +20,7 @@ public class DataWedgeReceiver : BroadcastReceiver
 
     public override void OnReceive(Context? context, Intent? intent)
     {
-        if (intent?.Action != IntentAction) return;
-
         System.Console.WriteLine("[SCAN_DEBUG] 1. Le DataWedgeReceiver a reçu le scan");
-        ScanDataReceived?.Invoke(this, new StatusEventArgs { BarCodeData = intent.GetStringExtra(EXTRA_DATA_STRING) });
+        ScanDataReceived?.Invoke(this, new StatusEventArgs { BarCodeData = intent?.GetStringExtra(EXTRA_DATA_STRING) });
     }
 }

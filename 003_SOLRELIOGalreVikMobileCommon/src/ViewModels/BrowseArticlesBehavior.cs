@@ -10,7 +10,7 @@ public class BrowseArticlesBehavior : IBrowseArticlesBehavior
 {
     private readonly ProxyBase _proxy;
     private readonly AppSettings _appSettings;
-    private string _search = string.Empty;
+    private string _search;
     private bool _withDisabled;
 
     public BrowseArticlesBehavior(IProxy proxy, AppSettings appSettings)
@@ -24,7 +24,7 @@ public class BrowseArticlesBehavior : IBrowseArticlesBehavior
     public async Task<IList<ArticleListItem>> GetList(string search, bool withDisabled)
     {
         // A new search starts again from the first row.
-        _search = search ?? string.Empty;
+        _search = search;
         _withDisabled = withDisabled;
         IsComplete = false;
         return await GetMore(0);

@@ -57,7 +57,7 @@ public partial class BrowseArticlesViewModel : ViewModelBase
         {
             using (new RunningCursor(this, 500))
             {
-                Articles.ReplaceRange(await _browseBehavior.GetList(Search ?? string.Empty, true));
+                Articles.ReplaceRange(await _browseBehavior.GetList(Search, true));
                 _isPaged = true;
             }
         }
@@ -125,27 +125,19 @@ public partial class BrowseArticlesViewModel : ViewModelBase
     {
         await base.OnNavigatedTo(parameters);
         if (parameters.GetNavigationMode() != NavigationMode.New) return;
-        try
+        Message = null;
+        InfiniteListThreshold = _appSettings.InfiniteListThreshold;
+        _getVentilSerLot = parameters.GetValue<bool>("GetVentilSerLot");
+        // The scanned code that gave several articles stays visible in the search entry.
+        Search = parameters.GetValue<string?>("CustomData");
+        if (parameters.ContainsKey("Articles"))
         {
-            Message = null;
-            InfiniteListThreshold = _appSettings.InfiniteListThreshold;
-            _getVentilSerLot = parameters.GetValue<bool>("GetVentilSerLot");
-            // The scanned code that gave several articles stays visible in the search entry.
-            Search = parameters.GetValue<string?>("CustomData");
-            if (parameters.ContainsKey("Articles"))
-            {
-                Articles.ReplaceRange(parameters.GetValue<IList<ArticleListItem>>("Articles") ?? []);
-                _isPaged = false;
-            }
-            else
-            {
-                await SearchArticle();
-            }
+            Articles.ReplaceRange(parameters.GetValue<IList<ArticleListItem>>("Articles") ?? []);
+            _isPaged = false;
         }
-        catch (Exception ex)
+        else
         {
-            Message = UserNotification.GetExceptionMessage(ex);
-            _logger.LogCritical("An unexpected error happened: {ex}", ex);
+            await SearchArticle();
         }
     }
 }

@@ -4,13 +4,7 @@ public static class UserNotification
 {
     /// <summary>
     /// The text shown to the user for an exception. A UserMessageException already carries a text
-    /// meant for the user (the server's message); other exceptions show their own message. An
-    /// AggregateException shows its first inner exception.
+    /// meant for the user (the server's message); other exceptions show their own message.
     /// </summary>
-    public static string GetExceptionMessage(this Exception exception)
-    {
-        if (exception is AggregateException { InnerException: not null } aggregate)
-            exception = aggregate.InnerException;
-        return exception?.Message ?? string.Empty;
-    }
+    public static string GetExceptionMessage(this Exception exception) => exception.Message;
 }

@@ -9,14 +9,6 @@ namespace SOLRELIO.GalreVik.Mobile.Common.Sys.Collections.ObjectModel;
 /// </summary>
 public class RangeObservableCollection<T> : ObservableCollection<T>
 {
-    public RangeObservableCollection()
-    {
-    }
-
-    public RangeObservableCollection(IEnumerable<T> items) : base(items)
-    {
-    }
-
     /// <summary>
     /// Clears the collection and adds <paramref name="items"/>, then notifies once.
     /// </summary>
