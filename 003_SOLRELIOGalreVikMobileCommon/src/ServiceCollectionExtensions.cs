@@ -35,7 +35,7 @@ public static partial class ServiceCollectionExtensions
 
     /// <summary>
     /// Settings, signed-in context, sign-in, scanner, page dialogs, sound, the article controller,
-    /// the common view models, pages, parts and dialog views.
+    /// the common view models, pages and dialog views.
     /// </summary>
     public static IServiceCollection AddSolrelioCommon(this IServiceCollection services)
     {
@@ -51,7 +51,6 @@ public static partial class ServiceCollectionExtensions
         services.AddTransient<ErrorViewModel>()
                 .AddTransient<AssociateCodeBarViewModel>()
                 .AddTransient<CreateArticleViewModel>()
-                .AddTransient<BrowseCasiersViewModel>()
                 .AddTransient<ElementVentilPickerViewModel>()
                 .AddTransient<EditVentilViewModel>()
                 .AddTransient<EditSerialLotViewModel>()
@@ -64,9 +63,6 @@ public static partial class ServiceCollectionExtensions
                 .AddTransient<BrowseArticlesPage>()
                 .AddTransient<AssociateCodeBarPage>()
                 .AddTransient<CreateArticlePage>()
-                .AddTransient<AppFooterPart>()
-                .AddTransient<CasierCbEntryPart>()
-                .AddTransient<ArticleSearchEntryPart>()
                 .AddTransient<ElementVentilPickerView>()
                 .AddTransient<EditVentilView>()
                 .AddTransient<EditSerialLotView>();
