@@ -296,11 +296,7 @@ namespace Stubs.Server
                         .Where(a => !Bool(req, "onlyStockAware") || a.StockAware)
                         .OrderBy(a => a.RefArticle, StringComparer.OrdinalIgnoreCase)
                         .Skip(skip).Take(take);
-                    return Results.Json(found.Select(a =>
-                    {
-                        var (qs, qc) = Totals(d, a);
-                        return new { a.Id, a.IdePos, a.RefArticle, a.Libelle, a.IdGroupeVentil, a.NumSerieRequis, a.NumLotRequis, a.GererDLC, a.PublierSurCow, a.PrixVente1, a.Disabled, QuStock = qs, QuCas = qc };
-                    }).ToList());
+                    return Results.Json(found.Select(a => ListItem(d, a)).ToList());
                 }
             });
 
@@ -408,11 +404,7 @@ namespace Stubs.Server
                         if (dto.IsCodeBarLot) AddLotBarcode(d, a.Id, dto, dto.CodeBar);
                         else a.Cles.Add(new ArtCle { Id = Guid.NewGuid(), Cle = dto.CodeBar });
                     }
-                    return Results.Json(new
-                    {
-                        a.Id, a.IdePos, a.IdGroupeVentil, a.NumSerieRequis, a.NumLotRequis, a.GererDLC, IsPubSurCow = false, a.PrixVente1, a.Disabled,
-                        QuStock = 0m, QuCas = 0m, a.RefArticle, a.Libelle, FreeInfo = "", ExtraInfo = "",
-                    });
+                    return Results.Json(ListItem(d, a));
                 }
             });
 
@@ -510,6 +502,13 @@ namespace Stubs.Server
         {
             var lines = d.StockLines.Where(l => l.IdArticle == a.Id).ToList();
             return (lines.Sum(l => l.QuStock), lines.Sum(l => l.QuCas));
+        }
+
+        /// <summary>An ArticleListItemDto.</summary>
+        static object ListItem(ServerData d, Article a)
+        {
+            var (qs, qc) = Totals(d, a);
+            return new { a.Id, a.IdePos, a.RefArticle, a.Libelle, a.IdGroupeVentil, a.NumSerieRequis, a.NumLotRequis, a.GererDLC, a.PublierSurCow, a.PrixVente1, a.Disabled, QuStock = qs, QuCas = qc };
         }
 
         static LotAt QueryLot(HttpRequest req, Guid id)
