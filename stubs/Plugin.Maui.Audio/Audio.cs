@@ -1,6 +1,5 @@
 // Stands in for the Plugin.Maui.Audio package (not served): AddAudio, IAudioManager, IAudioPlayer.
-// There is no sound card: a player keeps the sound it was given and Play only records that it
-// played (AudioManager.PlayCount, AudioManager.Played), so a beep can be seen.
+// There is no sound card: Play only counts that it played (AudioManager.PlayCount), so a beep can be seen.
 namespace Plugin.Maui.Audio
 {
     public interface IAudioManager
@@ -8,7 +7,7 @@ namespace Plugin.Maui.Audio
         IAudioPlayer CreatePlayer(Stream audioStream);
     }
 
-    public interface IAudioPlayer : IDisposable
+    public interface IAudioPlayer
     {
         void Play();
     }
@@ -22,29 +21,11 @@ namespace Plugin.Maui.Audio
         /// <summary>How many times a player of this manager played.</summary>
         public int PlayCount => _playCount;
 
-        /// <summary>Raised each time a player of this manager plays.</summary>
-        public event EventHandler? Played;
-
-        public IAudioPlayer CreatePlayer(Stream audioStream)
-        {
-            // Like the real plugin, the player reads the whole sound when it is created.
-            audioStream.CopyTo(Stream.Null);
-            return new AudioPlayer(this);
-        }
-
-        private void OnPlayed()
-        {
-            Interlocked.Increment(ref _playCount);
-            Played?.Invoke(this, EventArgs.Empty);
-        }
+        public IAudioPlayer CreatePlayer(Stream audioStream) => new AudioPlayer(this);
 
         private sealed class AudioPlayer(AudioManager manager) : IAudioPlayer
         {
-            public void Play() => manager.OnPlayed();
-
-            public void Dispose()
-            {
-            }
+            public void Play() => Interlocked.Increment(ref manager._playCount);
         }
     }
 
