@@ -6,9 +6,6 @@ namespace Syncfusion.Licensing
 {
     public static class SyncfusionLicenseProvider
     {
-        /// <summary>False: no valid licence is registered.</summary>
-        public static bool IsLicensed => false;
-
         /// <summary>Refuses <paramref name="key"/>: the licence stays unregistered.</summary>
         public static void RegisterLicense(string key)
         {
