@@ -21,21 +21,8 @@ namespace Android.Content
 
         private static readonly List<(Context Context, BroadcastReceiver Receiver, IntentFilter Filter)> Registrations = new();
 
-        /// <summary>
-        /// The app's package name: the name of the assembly declaring the app's Application class,
-        /// or of the program's entry assembly while no such class was created.
-        /// </summary>
-        public string PackageName
-        {
-            get
-            {
-                var app = Android.App.Application.Context;
-                var assembly = app.GetType() == typeof(Android.App.Application)
-                    ? System.Reflection.Assembly.GetEntryAssembly()
-                    : app.GetType().Assembly;
-                return assembly?.GetName().Name ?? string.Empty;
-            }
-        }
+        /// <summary>The app's package name: the name of the assembly declaring the app's Application class.</summary>
+        public string PackageName => Android.App.Application.Context.GetType().Assembly.GetName().Name!;
 
         public Java.Lang.Object? GetSystemService(string name) => name == PowerService ? new PowerManager() : null;
 
@@ -72,7 +59,7 @@ namespace Android.Content
             {
                 try
                 {
-                    receiver.OnReceive(context, intent.Copy());
+                    receiver.OnReceive(context, intent);
                 }
                 catch (Exception ex)
                 {
@@ -93,15 +80,6 @@ namespace Android.Content
     public class Intent : Java.Lang.Object, IParcelable
     {
         private readonly List<string> _categories = new();
-
-        public Intent()
-        {
-        }
-
-        public Intent(string? action)
-        {
-            Action = action;
-        }
 
         public string? Action { get; set; }
 
@@ -137,15 +115,6 @@ namespace Android.Content
         }
 
         public string? GetStringExtra(string name) => Extras?.GetString(name);
-
-        public Bundle? GetBundleExtra(string name) => Extras?.GetBundle(name);
-
-        internal Intent Copy()
-        {
-            var copy = new Intent(Action) { Extras = Extras?.DeepCopy() };
-            copy._categories.AddRange(_categories);
-            return copy;
-        }
     }
 
     public class IntentFilter : Java.Lang.Object

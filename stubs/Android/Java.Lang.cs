@@ -11,13 +11,6 @@ namespace Java.Lang
     /// <summary>A Java throwable; in .NET for Android it is a managed exception too.</summary>
     public class Throwable : System.Exception
     {
-        public Throwable()
-        {
-        }
-
-        public Throwable(string? message) : base(message)
-        {
-        }
     }
 
     /// <summary>A Java thread.</summary>

@@ -8,16 +8,10 @@ namespace Microsoft.Maui
         protected MauiApplication(IntPtr handle, global::Android.Runtime.JniHandleOwnership ownership)
             : base(handle, ownership)
         {
-            Current = this;
             IPlatformApplication.Current = this;
         }
 
-        public static MauiApplication Current { get; private set; } = null!;
-
-        /// <summary>The app built by <see cref="CreateMauiApp"/>; set by <see cref="OnCreate"/>.</summary>
-        public MauiApp MauiApp { get; private set; } = null!;
-
-        /// <summary>The app's services; set by <see cref="OnCreate"/>.</summary>
+        /// <summary>The services of the app built by <see cref="CreateMauiApp"/>; set by <see cref="OnCreate"/>.</summary>
         public IServiceProvider Services { get; protected set; } = null!;
 
         /// <summary>The app's MAUI application (its <c>App</c>), resolved from the services by <see cref="OnCreate"/>.</summary>
@@ -27,8 +21,7 @@ namespace Microsoft.Maui
 
         public override void OnCreate()
         {
-            MauiApp = CreateMauiApp();
-            Services = MauiApp.Services;
+            Services = CreateMauiApp().Services;
             Application = Services.GetRequiredService<IApplication>();
             base.OnCreate();
         }
