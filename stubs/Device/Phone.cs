@@ -31,14 +31,12 @@ public sealed class Phone : IDisposable
     public ConcurrentQueue<string> Answers { get; } = new();
     /// <summary>The alert or action sheet waiting for an answer, if any.</summary>
     public PhoneDialog? Dialog { get; private set; }
-    /// <summary>Exceptions the app let escape on the UI thread (on Android they would crash the app).</summary>
-    public List<Exception> Errors { get; } = new();
     /// <summary>Where the phone writes what it does besides the screen (browser, answered dialogs, app errors).</summary>
-    public Action<string> Log { get; set; }
+    public Action<string> Log { get; }
     /// <summary>The app's services (MauiApplication.Services).</summary>
     public IServiceProvider Services { get; private set; } = null!;
     public string DataDirectory { get; }
-    /// <summary>The Preferences file in the data directory (a test may fill it with <see cref="FilePreferences"/> before Start).</summary>
+    /// <summary>The Preferences file in the data directory (a test may write it before Start).</summary>
     public const string PreferencesFile = "preferences.json";
 
     private Phone(string dataDirectory, Action<string> log)
@@ -48,10 +46,7 @@ public sealed class Phone : IDisposable
         // An exception escaping the app on the UI thread reaches Android's runtime, which raises UnhandledExceptionRaiser;
         // unhandled there, the app would crash.
         _loop.Error += e =>
-        {
-            Errors.Add(e);
             Log(AndroidEnvironment.RaiseUnhandledException(e) ? $"[phone] the app caught: {e.Message}" : $"[phone] the app crashed: {e}");
-        };
     }
 
     /// <summary>Starts the app as Android does (Application, then its launcher Activity, then MAUI's window) and waits until it is idle.
@@ -74,7 +69,7 @@ public sealed class Phone : IDisposable
         var version = typeof(Phone).Assembly.GetCustomAttributes<AssemblyMetadataAttribute>().First(a => a.Key == "ApplicationDisplayVersion").Value!;
         PhoneEssentials.Install(dispatcher, _loop, new FilePreferences(Path.Combine(DataDirectory, PreferencesFile)),
             new PhoneFileSystem(DataDirectory), new PhoneBrowser(s => Log(s)),
-            new PhoneAppInfo(typeof(MainApplication).Assembly.GetName().Name!, Android.App.Application.Context.PackageName, version));
+            new PhoneAppInfo(typeof(MainApplication).Assembly.GetName().Name!, version));
 
         // Android: the application object first, then the launcher activity.
         var application = new MainApplication(IntPtr.Zero, JniHandleOwnership.DoNotTransfer);
@@ -253,16 +248,14 @@ public sealed class Phone : IDisposable
             switch (element)
             {
                 case Label label:
-                    var text = label.FormattedText is { } f ? string.Concat(f.Spans.Select(s => s.Text)) : label.Text;
-                    if (!string.IsNullOrWhiteSpace(text)) Add("label", text, label);
+                    if (!string.IsNullOrWhiteSpace(label.Text)) Add("label", label.Text, label);
                     return;
-                case Entry or Editor or SearchBar:
+                case Entry or SearchBar:
                     var input = (InputView)element;
                     Add("entry", string.IsNullOrEmpty(input.Text) ? $"({input.Placeholder})" : input is Entry { IsPassword: true } ? "••••" : input.Text, input);
                     return;
                 case Button button: Add("button", button.Text, button); return;
                 case Switch toggle: Add("switch", toggle.IsToggled ? "on" : "off", toggle); return;
-                case CheckBox check: Add("switch", check.IsChecked ? "on" : "off", check); return;
                 case GraphicsView graphic when SemanticProperties.GetDescription(graphic) is { Length: > 0 } description:
                     // A drawing shows as the text a screen reader reads for it.
                     Add("label", description, graphic);
@@ -272,19 +265,17 @@ public sealed class Phone : IDisposable
                     Add("picker", $"{picker.Title}: {picker.SelectedItem switch { null => "-", var i => picker.Items[picker.SelectedIndex] }}", picker);
                     for (var i = 0; i < picker.Items.Count; i++) Add("row", picker.Items[i], picker, i, picker);
                     return;
-                case ItemsView list: Rows(list, list.ItemsSource, list.ItemTemplate, list.EmptyView); return;
-                case ListView list: Rows(list, list.ItemsSource, list.ItemTemplate, null); return;
+                case ItemsView list: Rows(list); return;
             }
             foreach (var child in ((IVisualTreeElement)element).GetVisualChildren().OfType<Element>().ToList()) Walk(child);
         }
 
-        void Rows(Element list, System.Collections.IEnumerable? source, DataTemplate? template, object? emptyView)
+        void Rows(ItemsView list)
         {
-            var rows = source?.Cast<object>().ToList() ?? [];
+            var rows = list.ItemsSource?.Cast<object>().ToList() ?? [];
             if (rows.Count == 0)
             {
-                if (emptyView is string s) Add("label", s, list);
-                else if (emptyView is View v) { if (v.Parent == null) list.AddLogicalChild(v); Walk(v); }
+                if (list.EmptyView is View v) { if (v.Parent == null) list.AddLogicalChild(v); Walk(v); }
                 return;
             }
             var views = _rows.GetValue(list, _ => new());
@@ -294,12 +285,11 @@ public sealed class Phone : IDisposable
                 var index = views.FindIndex(r => ReferenceEquals(r.Item, row) || Equals(r.Item, row));
                 View? view = null;
                 if (index >= 0) { view = views[index].View; views.RemoveAt(index); }
-                else if (template != null)
+                else if (list.ItemTemplate?.CreateContent() is View created)
                 {
-                    var content = (template is DataTemplateSelector selector ? selector.SelectTemplate(row, list) : template).CreateContent();
-                    view = content as View ?? (content as ViewCell)?.View;
-                    if (view != null) { view.BindingContext = row; list.AddLogicalChild(view); }
-                    else if (content is TextCell cell) { cell.BindingContext = row; view = new Label { BindingContext = row, Text = cell.Text + " " + cell.Detail }; }
+                    view = created;
+                    view.BindingContext = row;
+                    list.AddLogicalChild(view);
                 }
                 if (view != null) kept.Add((row, view));
                 var start = items.Count;
@@ -381,7 +371,6 @@ public sealed class Phone : IDisposable
         {
             case Entry entry: ((IEntryController)entry).SendCompleted(); break;
             case SearchBar bar: ((ISearchBarController)bar).OnSearchButtonPressed(); break;
-            case Editor editor: ((IEditorController)editor).SendCompleted(); break;
         }
     });
 
@@ -392,8 +381,6 @@ public sealed class Phone : IDisposable
         switch (row.List)
         {
             case SelectableItemsView { SelectionMode: SelectionMode.Single } list: list.SelectedItem = row.Row; break;
-            case SelectableItemsView { SelectionMode: SelectionMode.Multiple } list: list.SelectedItems.Add(row.Row!); break;
-            case ListView list: list.SelectedItem = row.Row; break;
             case Picker picker: picker.SelectedIndex = (int)row.Row!; break;
             default:
                 var tap = TapGesture(row.Element) ?? throw new InvalidOperationException("This row cannot be touched.");
@@ -405,11 +392,8 @@ public sealed class Phone : IDisposable
     /// <summary>Flips switch number <paramref name="number"/>.</summary>
     public void Toggle(int number) => Run(() =>
     {
-        switch (Item(number, "switch").Element)
-        {
-            case Switch toggle: toggle.IsToggled = !toggle.IsToggled; break;
-            case CheckBox check: check.IsChecked = !check.IsChecked; break;
-        }
+        var toggle = (Switch)Item(number, "switch").Element;
+        toggle.IsToggled = !toggle.IsToggled;
     });
 
     /// <summary>The back key: the Shell's back (or the page's BackButtonBehavior command), or closing the top modal page.</summary>

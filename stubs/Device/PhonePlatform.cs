@@ -143,13 +143,7 @@ public sealed class FilePreferences(string file) : IPreferences
     public void Set<T>(string key, T value, string? sharedName = null)
     {
         if (value is null) { Remove(key, sharedName); return; }
-        var text = value switch
-        {
-            DateTime d => d.ToBinary().ToString(CultureInfo.InvariantCulture),
-            DateTimeOffset o => o.ToString("O", CultureInfo.InvariantCulture),
-            IFormattable f => f.ToString(null, CultureInfo.InvariantCulture),
-            _ => value.ToString()!,
-        };
+        var text = Convert.ToString(value, CultureInfo.InvariantCulture)!;
         Update(a => { if (!a.TryGetValue(Shared(sharedName), out var s)) a[Shared(sharedName)] = s = new(); s[key] = text; });
     }
 
@@ -157,12 +151,7 @@ public sealed class FilePreferences(string file) : IPreferences
     {
         string? text;
         lock (_gate) text = Load().TryGetValue(Shared(sharedName), out var s) && s.TryGetValue(key, out var v) ? v : null;
-        if (text is null) return defaultValue;
-        var type = Nullable.GetUnderlyingType(typeof(T)) ?? typeof(T);
-        object value = type == typeof(DateTime) ? DateTime.FromBinary(long.Parse(text, CultureInfo.InvariantCulture))
-            : type == typeof(DateTimeOffset) ? DateTimeOffset.Parse(text, CultureInfo.InvariantCulture)
-            : Convert.ChangeType(text, type, CultureInfo.InvariantCulture);
-        return (T)value;
+        return text is null ? defaultValue : (T)Convert.ChangeType(text, Nullable.GetUnderlyingType(typeof(T)) ?? typeof(T), CultureInfo.InvariantCulture);
     }
 }
 
@@ -183,9 +172,9 @@ public sealed class PhoneBrowser(Action<string> print) : IBrowser
 }
 
 /// <summary>The installed app's identity as Android reports it.</summary>
-public sealed class PhoneAppInfo(string name, string packageName, string version) : IAppInfo
+public sealed class PhoneAppInfo(string name, string version) : IAppInfo
 {
-    public string PackageName => packageName;
+    public string PackageName => name;
     public string Name => name;
     public string VersionString => version;
     public Version Version => Version.Parse(version.Contains('.') ? version : version + ".0");
