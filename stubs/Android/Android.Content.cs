@@ -1,6 +1,6 @@
 // Stands in for the Android OS API (Android.Content): Context with its broadcasts, Intent,
 // IntentFilter, BroadcastReceiver, ReceiverFlags.
-// Broadcasts are delivered as Android delivers them: SendBroadcast hands a copy of the intent to
+// Broadcasts are delivered as Android delivers them: SendBroadcast hands the intent to
 // every receiver registered with a matching filter, calling OnReceive(context it was registered
 // with, intent). Here the delivery is synchronous, on the sender's thread.
 using Android.OS;
