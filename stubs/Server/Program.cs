@@ -41,10 +41,13 @@ namespace Stubs.Server
         static void Map(WebApplication app, ServerData d)
         {
             // Images are loaded by the app's Image control, without the client's headers.
-            app.MapGet("/api/{dossier}/articles/{id:guid}/image/{w}/{h}", (Guid id) =>
+            app.MapGet("/api/{dossier}/articles/{key}/image/{w}/{h}", (HttpContext ctx, string key) =>
             {
                 lock (d)
-                    return d.Article(id) is { HasImage: true } ? Results.Bytes(Png, "image/png") : Results.NotFound();
+                {
+                    var a = ArticleByKey(ctx, d, key);
+                    return a is { HasImage: true } ? Results.Bytes(Png, "image/png") : Results.NotFound();
+                }
             });
 
             var api = app.MapGroup("/api/{dossier}");
@@ -268,6 +271,14 @@ namespace Stubs.Server
                 }
             });
 
+            // #17
+            api.MapGet("/casiers", () =>
+            {
+                lock (d)
+                    return Results.Json(d.Casiers.Where(c => !c.Hidden).OrderBy(c => c.CodeStock).ThenBy(c => c.CodeCasier)
+                        .Select(c => new { c.Id, c.IdStock, c.CodeStock, c.CodeCasier, c.Libelle, c.Disabled }).ToList());
+            });
+
             // #18 404 (no body) when no casier has that barcode
             api.MapGet("/casiers/{cb}", (HttpContext ctx) =>
             {
@@ -300,12 +311,12 @@ namespace Stubs.Server
                 }
             });
 
-            // #20 404 (no body) when unknown
-            api.MapGet("/articles/{id:guid}/info", (Guid id) =>
+            // #20 / #21 404 (no body) when unknown
+            api.MapGet("/articles/{key}/info", (HttpContext ctx, string key) =>
             {
                 lock (d)
                 {
-                    var a = d.Article(id);
+                    var a = ArticleByKey(ctx, d, key);
                     if (a == null) return Results.NotFound();
                     var (qs, qc) = Totals(d, a);
                     return Results.Json(new
@@ -314,6 +325,18 @@ namespace Stubs.Server
                         a.PrixVente1, a.Disabled, a.QuMin, a.QuMax, QuStock = qs, QuCas = qc, a.ValiditeMinDLC,
                         a.RefArticle, a.RefArtFou, a.RefArtFab, a.Libelle, a.Unite, a.CodeStockDef, a.CodeCasierDef,
                     });
+                }
+            });
+
+            // #22 an article barcode or one of its lot barcodes
+            api.MapGet("/articles/{key}/hascodebar/{cb}", (HttpContext ctx, string key) =>
+            {
+                var cb = Uri.UnescapeDataString(RawPath(ctx).Last());
+                lock (d)
+                {
+                    var a = ArticleByKey(ctx, d, key);
+                    if (a == null) return NoArticle();
+                    return Results.Json(a.Cles.Any(k => k.Cle == cb) || d.LotBarcodes.Any(l => l.IdArticle == a.Id && l.CodeBar == cb));
                 }
             });
 
@@ -353,6 +376,35 @@ namespace Stubs.Server
                 }
             });
 
+            // #29
+            api.MapGet("/ventilations/natures/{id:guid}/elements", (Guid id) =>
+            {
+                lock (d)
+                {
+                    var n = Nature(d, id);
+                    return n == null ? Err(404, 404, "Unknown ventilation nature") : Results.Json(n.Elements);
+                }
+            });
+
+            // #30 per location, the article's stock matching ventilation and serial/lot ("-i" = any)
+            api.MapGet("/articles/{id:guid}/stocks-casiers-qu", (Guid id, HttpRequest req) =>
+            {
+                lock (d)
+                {
+                    var a = d.Article(id);
+                    if (a == null) return NoArticle();
+                    var lines = d.StockLines.Where(l => l.IdArticle == id && VentilMatch(req, l)
+                        && Match(Q(req, "numSerie"), l.NumSerie, false) && Match(Q(req, "numLot"), l.NumLot, false));
+                    return Results.Json(lines.GroupBy(l => (l.CodeStock, l.CodeCasier)).OrderBy(x => x.Key.CodeStock).ThenBy(x => x.Key.CodeCasier)
+                        .Select(x => new
+                        {
+                            x.Key.CodeStock, x.Key.CodeCasier, IsDefault = x.Key.CodeStock == a.CodeStockDef && x.Key.CodeCasier == a.CodeCasierDef,
+                            QuStock = x.Sum(l => l.QuStock), QuPrep = x.Sum(l => l.QuPrep), QuPret = x.Sum(l => l.QuPret), QuCas = x.Sum(l => l.QuCas),
+                        })
+                        .Where(x => Bool(req, "withNegatives") || x.QuStock > 0).ToList());
+                }
+            });
+
             // #31 per serial/lot, the article's stock matching ventilation and location ("-i" = any)
             api.MapGet("/articles/{id:guid}/serials-lots-qu", (Guid id, HttpRequest req) =>
             {
@@ -360,9 +412,8 @@ namespace Stubs.Server
                 {
                     var a = d.Article(id);
                     if (a == null) return NoArticle();
-                    var lines = d.StockLines.Where(l => l.IdArticle == id
-                        && Match(Q(req, "codeventil1"), l.CodeVentil1) && Match(Q(req, "codeventil2"), l.CodeVentil2) && Match(Q(req, "codeventil3"), l.CodeVentil3)
-                        && Match(Q(req, "codeStock"), l.CodeStock) && Match(Q(req, "codeCasier"), l.CodeCasier));
+                    var lines = d.StockLines.Where(l => l.IdArticle == id && VentilMatch(req, l)
+                        && Match(Q(req, "codeStock"), l.CodeStock, true) && Match(Q(req, "codeCasier"), l.CodeCasier, true));
                     return Results.Json(lines.GroupBy(l => (l.NumSerie, l.NumLot)).OrderBy(x => x.Key.NumSerie, StringComparer.Ordinal).ThenBy(x => x.Key.NumLot, StringComparer.Ordinal)
                         .Select(x => new
                         {
@@ -381,6 +432,22 @@ namespace Stubs.Server
                 {
                     var l = d.LotBarcodes.FirstOrDefault(l => l.CodeBar == cb);
                     return l == null ? Results.NotFound() : Results.Json(ArtLot(d, l));
+                }
+            });
+
+            // #33
+            api.MapGet("/articles/{id:guid}/info-stock", (Guid id, HttpRequest req) =>
+            {
+                lock (d)
+                {
+                    if (d.Article(id) == null) return NoArticle();
+                    var l = QueryLot(req, id);
+                    var line = d.StockLines.FirstOrDefault(s => s.Key == l.Key);
+                    return Results.Json(new
+                    {
+                        l.IdArticle, RefArticle = d.Article(id)!.RefArticle, l.CodeVentil1, l.CodeVentil2, l.CodeVentil3, l.NumSerie, l.NumLot, l.CodeStock, l.CodeCasier,
+                        QuStock = line?.QuStock ?? 0, QuPrep = line?.QuPrep ?? 0, QuPret = line?.QuPret ?? 0, QuCas = line?.QuCas ?? 0,
+                    });
                 }
             });
 
@@ -478,25 +545,33 @@ namespace Stubs.Server
 
         static string Q(HttpRequest req, string name) => req.Query[name].ToString();
         static bool Bool(HttpRequest req, string name) => Q(req, name).ToLowerInvariant() is "true" or "1";
-        /// <summary>"-i" ignores the filter; codes compare upper-cased.</summary>
-        static bool Match(string filter, string code) => filter == "-i" || ServerData.U(filter) == code;
+        /// <summary>"-i" ignores the filter; codes compare upper-cased, serial and lot as given.</summary>
+        static bool Match(string filter, string value, bool isCode) =>
+            filter == "-i" || (isCode ? ServerData.U(filter) == value : filter == value);
+        static bool VentilMatch(HttpRequest req, LotAt l) =>
+            Match(Q(req, "codeVentil1"), l.CodeVentil1, true) && Match(Q(req, "codeVentil2"), l.CodeVentil2, true) && Match(Q(req, "codeVentil3"), l.CodeVentil3, true);
 
         /// <summary>The raw (still encoded) path segments: ASP.NET decodes %2B to '+' in Request.Path.</summary>
         static string[] RawPath(HttpContext ctx) =>
             (ctx.Features.Get<IHttpRequestFeature>()?.RawTarget ?? ctx.Request.Path.Value ?? "").Split('?')[0].Split('/');
 
-        static string RawSegment(HttpContext ctx, string prefix) =>
-            RawPath(ctx).LastOrDefault(s => s.StartsWith(prefix, StringComparison.OrdinalIgnoreCase))?[prefix.Length..] ?? "";
-
-        static string Segment(HttpContext ctx, string prefix) => Uri.UnescapeDataString(RawSegment(ctx, prefix));
+        static string Segment(HttpContext ctx, string prefix) =>
+            Uri.UnescapeDataString(RawPath(ctx).LastOrDefault(s => s.StartsWith(prefix, StringComparison.OrdinalIgnoreCase))?[prefix.Length..] ?? "");
 
         /// <summary>code={stock}+{casier}, split on the first literal '+' before decoding.</summary>
         static (string Stock, string Casier) CodeSegment(HttpContext ctx)
         {
-            var raw = RawSegment(ctx, "code=");
+            var raw = RawPath(ctx).LastOrDefault(s => s.StartsWith("code=", StringComparison.OrdinalIgnoreCase))?[5..] ?? "";
             var i = raw.IndexOf('+');
-            return (ServerData.U(Uri.UnescapeDataString(i < 0 ? raw : raw[..i])), ServerData.U(Uri.UnescapeDataString(i < 0 ? "" : raw[(i + 1)..])));
+            return i < 0
+                ? (ServerData.U(Uri.UnescapeDataString(raw)), "")
+                : (ServerData.U(Uri.UnescapeDataString(raw[..i])), ServerData.U(Uri.UnescapeDataString(raw[(i + 1)..])));
         }
+
+        /// <summary>An article path segment: its id, or ref={refArticle}.</summary>
+        static Article? ArticleByKey(HttpContext ctx, ServerData d, string key) =>
+            Guid.TryParse(key, out var id) ? d.Article(id)
+            : key.StartsWith("ref=", StringComparison.OrdinalIgnoreCase) ? d.ArticleByRef(Segment(ctx, "ref=")) : null;
 
         static (decimal QuStock, decimal QuCas) Totals(ServerData d, Article a)
         {
