@@ -1,6 +1,6 @@
 // Stands in for the CommunityToolkit.Maui package (not served): Popup, its XAML namespace, and
 // ShowPopupAsync. A popup shows as a modal page hosting it; CloseAsync pops that page and completes
-// ShowPopupAsync; the back button closes it too.
+// ShowPopupAsync with the result; the back button closes it with a null result.
 using CommunityToolkit.Maui.Core;
 
 [assembly: XmlnsDefinition("http://schemas.microsoft.com/dotnet/2022/maui/toolkit", "CommunityToolkit.Maui.Views")]
@@ -10,28 +10,28 @@ namespace CommunityToolkit.Maui.Views
     public class Popup : ContentView, IPopup
     {
         private INavigation? _navigation;
-        private TaskCompletionSource? _closed;
+        private TaskCompletionSource<object?>? _result;
 
-        public async Task CloseAsync()
+        public async Task CloseAsync(object? result = null, CancellationToken token = default)
         {
             var navigation = _navigation ?? throw new InvalidOperationException("The popup is not shown.");
-            var closed = _closed!;
+            var completion = _result!;
             _navigation = null;
-            _closed = null;
-            await navigation.PopModalAsync();
-            closed.TrySetResult();
+            _result = null;
+            await navigation.PopModalAsync().WaitAsync(token);
+            completion.TrySetResult(result);
         }
 
         internal bool IsShown => _navigation is not null;
 
         /// <summary>Records the navigation its page is pushed on, to pop it from there.</summary>
-        internal Task Open(INavigation navigation)
+        internal Task<object?> Open(INavigation navigation)
         {
             if (_navigation is not null)
                 throw new InvalidOperationException("The popup is already shown.");
             _navigation = navigation;
-            _closed = new TaskCompletionSource(TaskCreationOptions.RunContinuationsAsynchronously);
-            return _closed.Task;
+            _result = new TaskCompletionSource<object?>(TaskCreationOptions.RunContinuationsAsynchronously);
+            return _result.Task;
         }
     }
 
@@ -57,11 +57,13 @@ namespace CommunityToolkit.Maui.Views
     public static class PopupExtensions
     {
         /// <summary>Shows <paramref name="popup"/> over <paramref name="page"/> and waits until it is closed.</summary>
-        public static async Task ShowPopupAsync(this Page page, Popup popup)
+        /// <returns>The result given to <see cref="Popup.CloseAsync"/>.</returns>
+        public static async Task<object?> ShowPopupAsync(this Page page, Popup popup, CancellationToken token = default)
         {
-            var closed = popup.Open(page.Navigation);
-            await page.Navigation.PushModalAsync(new PopupPage(popup));
-            await closed;
+            var host = new PopupPage(popup);
+            var result = popup.Open(page.Navigation);
+            await page.Navigation.PushModalAsync(host).WaitAsync(token);
+            return await result.WaitAsync(token);
         }
     }
 }
