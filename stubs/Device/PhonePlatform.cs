@@ -38,8 +38,13 @@ public sealed class PhoneLoop : SynchronizationContext
 
     public override void Post(SendOrPostCallback d, object? state)
     {
-        lock (_gate) _queued++;
-        _queue.Add((d, state));
+        lock (_gate)
+        {
+            // A stopped phone runs nothing more: what is posted later is dropped, as when its process has ended.
+            if (_queue.IsAddingCompleted) return;
+            _queued++;
+            _queue.Add((d, state));
+        }
     }
 
     public override void Send(SendOrPostCallback d, object? state) => Invoke(() => d(state));
@@ -73,7 +78,7 @@ public sealed class PhoneLoop : SynchronizationContext
         return true;
     }
 
-    public void Stop() => _queue.CompleteAdding();
+    public void Stop() { lock (_gate) _queue.CompleteAdding(); }
 
     private void Run()
     {
