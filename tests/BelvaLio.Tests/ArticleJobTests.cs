@@ -142,6 +142,7 @@ public class ArticleJobTests
         Assert.Equal([CommonResources.AssociateCbToArt, CommonResources.CreateArticle, CommonResources.Cancel], app.Phone.Dialog.Buttons);
         app.Phone.Answer(CommonResources.AssociateCbToArt);
         app.Phone.Type(1, "SCREW");
+        Assert.Contains("SCREW-M4 • F-M4-20", app.Screen);
         app.Phone.Tap(CommonResources.AssociateCbToArt);
 
         Assert.Equal("STO • A01", app.Title);

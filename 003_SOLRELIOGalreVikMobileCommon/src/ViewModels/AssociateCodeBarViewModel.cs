@@ -370,6 +370,7 @@ public partial class AssociateCodeBarViewModel : ViewModelBase, IArtIdRefVentilL
     {
         VentilIsMissing = IsVentil && !this.HasVentil();
         HasValidArticle = HasArticle && !VentilIsMissing;
+        References = AppHelpers.FormatHelper.References(RefArticle, RefArtFou, RefArtFab);
         LibelleAndVentil = AppHelpers.FormatHelper.LibelleAndVentilText(Libelle, CodeVentil1, CodeVentil2, CodeVentil3);
         SerialLotText = AppHelpers.FormatHelper.SerialLotText(NumSerie, NumLot, false);
     }
