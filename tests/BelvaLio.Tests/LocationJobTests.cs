@@ -200,6 +200,15 @@ public class LocationJobTests
     }
 
     [Fact]
+    public void The_content_of_a_closed_locker_shows_it_closed_without_the_Close_button()
+    {
+        using var app = Open("LOC-A01", d => d.CasierAt("STO", "A01")!.InvGroupIdClo = 1);
+        app.Phone.Menu("See content");
+        Assert.Contains("Bin closed", app.Screen);
+        Assert.DoesNotContain("[button] Close", app.Screen);
+    }
+
+    [Fact]
     public void Reopen_a_closed_locker_clears_the_server_flag_and_reloads_its_stats()
     {
         using var app = Open("LOC-A01", d => d.CasierAt("STO", "A01")!.InvGroupIdClo = 1);

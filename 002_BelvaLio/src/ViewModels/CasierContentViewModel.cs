@@ -17,11 +17,13 @@ public partial class CasierContentViewModel : ViewModelBase
 
     [NotifyCanExecuteChangedFor(nameof(SelectArticleCommand))]
     [NotifyCanExecuteChangedFor(nameof(CloseLockerCommand))]
+    [NotifyPropertyChangedFor(nameof(IsClosingOrClosed))]
     [ObservableProperty]
     private bool _isClosing;
 
     [NotifyCanExecuteChangedFor(nameof(SelectArticleCommand))]
     [NotifyCanExecuteChangedFor(nameof(CloseLockerCommand))]
+    [NotifyPropertyChangedFor(nameof(IsClosingOrClosed))]
     [ObservableProperty]
     private bool _isClosed;
 
@@ -29,8 +31,8 @@ public partial class CasierContentViewModel : ViewModelBase
     private string _statusText;
 
     /// <summary>
-    /// Computed, with no change notification of its own; the commands stay current through the
-    /// attributes on IsClosing and IsClosed.
+    /// Computed; its change notification and the commands stay current through the attributes
+    /// on IsClosing and IsClosed.
     /// </summary>
     public bool IsClosingOrClosed => IsClosing || IsClosed;
 
