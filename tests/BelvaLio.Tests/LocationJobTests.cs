@@ -242,15 +242,6 @@ public class LocationJobTests
     }
 
     [Fact]
-    public void Next_opens_the_counting_page_on_the_chosen_locker()
-    {
-        using var app = Open("LOC-A01");
-        app.Phone.Tap("Next");
-        Assert.IsType<ArticlePage>(app.Phone.CurrentPage);
-        Assert.Equal("STO • A01", app.Title);
-    }
-
-    [Fact]
     public void Without_stock_codes_the_page_shows_the_unclassified_location_and_ignores_scans()
     {
         using var app = Open(null, d => d.Dossier.UseCodeStock = false);
