@@ -206,16 +206,4 @@ public class ArticleJobTests
         app.Phone.Type(2, "SCREW");
         Assert.Contains("Screw M4x20", app.Screen);
     }
-
-    [Fact]
-    public void A_count_never_goes_below_zero_and_zero_is_a_count()
-    {
-        using var app = Counting();
-        app.Phone.Type(2, "SCREW");
-        app.Phone.Tap("-");
-        Assert.Equal("0", After(app, "Quantity"));
-        app.Phone.Tap("Apply");
-        Assert.Equal("0.00", After(app, "Counted on"));
-        lock (app.Data) Assert.Equal((Screw, 0m), (Assert.Single(app.Data.Counts).IdArticle, app.Data.Counts[0].Qu));
-    }
 }

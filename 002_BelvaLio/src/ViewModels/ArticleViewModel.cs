@@ -475,8 +475,7 @@ namespace BelvaLio.ViewModels
         [RelayCommand(CanExecute = nameof(CanExecutePlusMinusCommand))]
         private void PlusMinus(string? value)
         {
-            // A counted quantity is never negative (Apply needs Qu >= 0).
-            Qu = Math.Max(0, Qu + decimal.Parse(value ?? "0", CultureInfo.InvariantCulture));
+            Qu += decimal.Parse(value ?? "0", CultureInfo.InvariantCulture);
         }
 
         /// <summary>
