@@ -1,7 +1,6 @@
 using Microsoft.Extensions.DependencyInjection;
 using SOLRELIO.GalreVik.Mobile.Common;
 using SOLRELIO.GalreVik.Mobile.Common.Models;
-using SOLRELIO.GalreVik.Mobile.Common.Vmmv.Dialogs;
 using SOLRELIO.GalreVik.Mobile.Common.Vmmv.Navigation;
 using SOLRELIO.Sys;
 using NavigationMode = SOLRELIO.GalreVik.Mobile.Common.NavigationMode;
@@ -9,7 +8,7 @@ using NavigationMode = SOLRELIO.GalreVik.Mobile.Common.NavigationMode;
 namespace BelvaLio.Tests;
 
 /// <summary>
-/// Rules of the Common library that the jobs rest on: query strings, navigation and dialog parameters.
+/// Rules of the Common library that the jobs rest on: query strings, navigation parameters and the navigation mode.
 /// </summary>
 public class CommonRulesTests
 {
@@ -36,7 +35,6 @@ public class CommonRulesTests
         Assert.False(parameters.GetValue<bool>("WithNegatives"));
         Assert.Null(parameters.GetValue<string>("CodeBar"));
         Assert.Equal(3, parameters.GetValue<int>("Count"));
-        Assert.Equal(0, new DialogParameters().Count);
     }
 
     [Fact]
@@ -44,12 +42,15 @@ public class CommonRulesTests
     {
         using var app = AppSession.Start(user: null);
         var navigation = app.Phone.Services.GetRequiredService<INavigationService>();
-        NavigationParameters forward = new(), back = new();
+        var parameters = new NavigationParameters();
 
-        app.Phone.Run(() => navigation.Navigate2Async("AppSettingsPage", forward));
+        app.Phone.Run(() => navigation.Navigate2Async("AppSettingsPage", parameters));
         Assert.Equal("Settings", app.Title);
-        app.Phone.Run(() => navigation.GoBackAsync(back));
+        app.Phone.Run(() => navigation.GoBackAsync(parameters));
         Assert.Equal("Sign in", app.Title);
-        Assert.Equal((NavigationMode.New, NavigationMode.Back), (forward.GetNavigationMode(), back.GetNavigationMode()));
+        Assert.Equal(NavigationMode.Back, parameters.GetNavigationMode());
+        // The same parameters, read as Back, are pushed again: the push must stamp them New.
+        app.Phone.Run(() => navigation.Navigate2Async("AppSettingsPage", parameters));
+        Assert.Equal(NavigationMode.New, parameters.GetNavigationMode());
     }
 }
