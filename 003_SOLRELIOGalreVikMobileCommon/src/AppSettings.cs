@@ -38,12 +38,18 @@ public class AppSettings
     }
 
     /// <summary>
-    /// The password is kept in plain preferences, like the other settings.
+    /// The password is kept in the device's secure storage, not in plain preferences like the other settings;
+    /// setting it also drops a copy that an earlier version left in the preferences.
     /// </summary>
     public string? Password
     {
-        get => Preferences.Default.Get<string?>("Password", null);
-        set => Preferences.Default.Set("Password", value);
+        get => SecureStorage.Default.GetAsync("Password").GetAwaiter().GetResult();
+        set
+        {
+            Preferences.Default.Remove("Password");
+            if (value == null) SecureStorage.Default.Remove("Password");
+            else SecureStorage.Default.SetAsync("Password", value).GetAwaiter().GetResult();
+        }
     }
 
     /// <summary>

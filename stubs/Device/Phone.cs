@@ -38,6 +38,8 @@ public sealed class Phone : IDisposable
     public string DataDirectory { get; }
     /// <summary>The Preferences file in the data directory (a test may write it before Start).</summary>
     public const string PreferencesFile = "preferences.json";
+    /// <summary>The SecureStorage file in the data directory (a test may write it before Start).</summary>
+    public const string SecureStorageFile = "secure-storage.json";
 
     private Phone(string dataDirectory, Action<string> log)
     {
@@ -68,6 +70,7 @@ public sealed class Phone : IDisposable
         var dispatcher = new PhoneDispatcher(_loop);
         var version = typeof(Phone).Assembly.GetCustomAttributes<AssemblyMetadataAttribute>().First(a => a.Key == "ApplicationDisplayVersion").Value!;
         PhoneEssentials.Install(dispatcher, _loop, new FilePreferences(Path.Combine(DataDirectory, PreferencesFile)),
+            new FileSecureStorage(Path.Combine(DataDirectory, SecureStorageFile)),
             new PhoneFileSystem(DataDirectory), new PhoneBrowser(s => Log(s)),
             new PhoneAppInfo(typeof(MainApplication).Assembly.GetName().Name!, version));
 

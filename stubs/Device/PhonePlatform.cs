@@ -1,5 +1,5 @@
 // Stands in for the phone (Android + MAUI's Android layer + screen): the UI thread and its dispatcher,
-// the Essentials the app uses (Preferences, FileSystem, Browser, AppInfo, MainThread) and the minimal
+// the Essentials the app uses (Preferences, SecureStorage, FileSystem, Browser, AppInfo, MainThread) and the minimal
 // handlers and MauiContext that MAUI's Android layer would give the window and its pages.
 using System.Collections.Concurrent;
 using System.Globalization;
@@ -160,6 +160,22 @@ public sealed class FilePreferences(string file) : IPreferences
     }
 }
 
+/// <summary>The phone's secure storage. Android encrypts it with a key of its keystore; this machine has none, so the values are
+/// kept in their own file, apart from the preferences, that only its owner may read.</summary>
+public sealed class FileSecureStorage(string file) : ISecureStorage
+{
+    private readonly FilePreferences _values = new(file);
+    public Task<string?> GetAsync(string key) => Task.FromResult(_values.Get<string?>(key, null));
+    public Task SetAsync(string key, string value)
+    {
+        _values.Set(key, value);
+        File.SetUnixFileMode(file, UnixFileMode.UserRead | UnixFileMode.UserWrite);
+        return Task.CompletedTask;
+    }
+    public bool Remove(string key) { var had = _values.ContainsKey(key); _values.Remove(key); return had; }
+    public void RemoveAll() => _values.Clear();
+}
+
 /// <summary>The app's data folders; app-package files are the app's Resources/Raw files, copied beside the program as Raw/….</summary>
 public sealed class PhoneFileSystem(string dataDirectory) : IFileSystem
 {
@@ -193,11 +209,12 @@ public sealed class PhoneAppInfo(string name, string version) : IAppInfo
 /// <summary>Installs the dispatcher and Essentials; their setters are internal to MAUI, reached by reflection.</summary>
 public static class PhoneEssentials
 {
-    public static void Install(PhoneDispatcher dispatcher, PhoneLoop loop, IPreferences preferences, IFileSystem fileSystem, IBrowser browser, IAppInfo appInfo)
+    public static void Install(PhoneDispatcher dispatcher, PhoneLoop loop, IPreferences preferences, ISecureStorage secureStorage, IFileSystem fileSystem, IBrowser browser, IAppInfo appInfo)
     {
         DispatcherProvider.SetCurrent(dispatcher);
         SetInternal(typeof(MainThread), "SetCustomImplementation", (Func<bool>)(() => loop.IsUiThread), (Action<Action>)(a => dispatcher.Dispatch(a)));
         SetInternal(typeof(Preferences), "SetDefault", preferences);
+        SetInternal(typeof(SecureStorage), "SetDefault", secureStorage);
         SetInternal(typeof(FileSystem), "SetCurrent", fileSystem);
         SetInternal(typeof(Browser), "SetDefault", browser);
         SetInternal(typeof(AppInfo), "SetCurrent", appInfo);

@@ -41,6 +41,7 @@ public sealed class AppSession : IDisposable
 
         var data = Directory.CreateTempSubdirectory("belvalio-phone-").FullName;
         var preferences = new Dictionary<string, string>();
+        var secureStorage = new Dictionary<string, string>();
         if (withSettings)
         {
             preferences["ApiEndPointUrl"] = apiUrl;
@@ -49,9 +50,10 @@ public sealed class AppSession : IDisposable
         if (user != null)
         {
             preferences["UserName"] = user;
-            preferences["Password"] = user;
+            secureStorage["Password"] = user;
         }
-        File.WriteAllText(Path.Combine(data, "preferences.json"), JsonSerializer.Serialize(new Dictionary<string, object> { [""] = preferences }));
+        File.WriteAllText(Path.Combine(data, Phone.PreferencesFile), JsonSerializer.Serialize(new Dictionary<string, object> { [""] = preferences }));
+        File.WriteAllText(Path.Combine(data, Phone.SecureStorageFile), JsonSerializer.Serialize(new Dictionary<string, object> { [""] = secureStorage }));
 
         var session = new AppSession(server, apiUrl, null!);
         session.Phone = Phone.Start(data, session.Log.Add);

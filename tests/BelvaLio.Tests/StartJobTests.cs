@@ -66,6 +66,7 @@ public class StartJobTests
         app.Phone.Type(4, "admin");
         Assert.Equal("Inventory", app.Title);
         Assert.Equal(("admin", "admin"), (settings.UserName, settings.Password));
+        Assert.DoesNotContain("Password", File.ReadAllText(Path.Combine(app.Phone.DataDirectory, Phone.PreferencesFile)));
     }
 
     [Fact]
