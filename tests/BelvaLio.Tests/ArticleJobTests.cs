@@ -120,6 +120,8 @@ public class ArticleJobTests
         app.Phone.Scan("LOT-TSHIRT-RED-S");
         app.Phone.Menu("Change variant");
         Pick(app, "Blue (BLU)");
+        // The size chosen for the red one is cleared with the colour.
+        Assert.Contains("[button] OK (disabled)", app.Screen);
         Pick(app, "Medium (M)");
         app.Phone.Tap("OK");
         Assert.Contains("T-shirt • BLU • M", app.Screen);
@@ -162,6 +164,10 @@ public class ArticleJobTests
         Assert.Contains("Description must not exceed 100 characters.", app.Screen);
 
         app.Phone.Type(app.Item("xxx", "entry"), "Claw hammer");
+        // A group that the server no longer has: its look-up fails (after the client's retries) and says so.
+        lock (app.Data) app.Data.GroupesVentil.RemoveAll(g => g.Libelle == "Colour / size / fabric");
+        Pick(app, "Colour / size / fabric");
+        Assert.Contains("Unknown ventilation group", app.Screen);
         Pick(app, "Colour / size");
         app.Phone.Tap("Create an article");
         Assert.Contains("Colour is required.", app.Screen);

@@ -279,9 +279,21 @@ public partial class CreateArticleViewModel : ViewModelBase
         GroupesVentils = grps;
     }
 
+    /// <summary>
+    /// async void because it is the generated property-change hook: nothing above it can catch a
+    /// failed group lookup, so it is shown here as the page's message.
+    /// </summary>
     async partial void OnSelectedGroupeVentilChanged(GroupeVentilListItem? value)
     {
-        await GroupeVentilChangedAsync(value);
+        try
+        {
+            await GroupeVentilChangedAsync(value);
+        }
+        catch (Exception ex)
+        {
+            Message = UserNotification.GetExceptionMessage(ex);
+            _logger.LogCritical("An unexpected error happened: {ex}", ex);
+        }
     }
 
     private async Task GroupeVentilChangedAsync(GroupeVentilListItem? groupeVentil)

@@ -153,16 +153,22 @@ public partial class EditVentilViewModel : ObservableObject, IDialogAware
             : await _proxy.GetArticleVentils2Async(_idArticle, idElementVentil1);
     }
 
-    partial void OnElemVentil1Changed(ElementVentil? value)
+    async partial void OnElemVentil1Changed(ElementVentil? value)
     {
         if (_isInitializing) return;
 
-        // List 2 is reloaded in the background for each new level-1 choice; the level-2 selection
-        // is left as it is.
-        Task.Run(async () =>
+        // List 2 is reloaded for each new level-1 choice, and the level-2 selection, which belongs
+        // to the previous choice, is cleared.
+        ElemVentil2 = null;
+        try
         {
             var elementsVentil2 = await GetElementsVentil2(value?.Id);
-            return ElementsVentil2 = elementsVentil2;
-        });
+            // A later level-1 choice may have been made meanwhile: only its own list is shown.
+            if (value == ElemVentil1) ElementsVentil2 = elementsVentil2;
+        }
+        catch (Exception ex)
+        {
+            _logger.LogCritical("An unexpected error happened: {ex}", ex);
+        }
     }
 }
