@@ -184,11 +184,11 @@ public partial class AssociateCodeBarViewModel : ViewModelBase, IArtIdRefVentilL
                 this.SetVentil(changedVentil);
                 CalculateProps();
             }
+            // The dialog is closed, confirmed or cancelled: the page's commands and scans work again.
+            CanNavigate = true;
         }
         catch (Exception ex)
         {
-            // Only the failure path restores CanNavigate here; after the dialog returns normally
-            // the flag keeps its value.
             CanNavigate = true;
             Message = UserNotification.GetExceptionMessage(ex);
             _logger.LogCritical("An unexpected error happened: {ex}", ex);
@@ -223,6 +223,7 @@ public partial class AssociateCodeBarViewModel : ViewModelBase, IArtIdRefVentilL
                 this.SetSerialLot(changedSerLot);
                 CalculateProps();
             }
+            CanNavigate = true;
         }
         catch (Exception ex)
         {
