@@ -1,4 +1,4 @@
-// Stands in for the Plugin.Maui.Audio package (not served): AddAudio, IAudioManager, IAudioPlayer.
+// Stands in for the Plugin.Maui.Audio package (not served): AddAudio, IAudioManager, IAudioPlayer (Play, PlaybackEnded, Dispose).
 // There is no sound card: Play only counts that it played (AudioManager.PlayCount), so a beep can be seen.
 namespace Plugin.Maui.Audio
 {
@@ -7,8 +7,9 @@ namespace Plugin.Maui.Audio
         IAudioPlayer CreatePlayer(Stream audioStream);
     }
 
-    public interface IAudioPlayer
+    public interface IAudioPlayer : IDisposable
     {
+        event EventHandler PlaybackEnded;
         void Play();
     }
 
@@ -23,9 +24,16 @@ namespace Plugin.Maui.Audio
 
         public IAudioPlayer CreatePlayer(Stream audioStream) => new AudioPlayer(this);
 
+        /// <summary>With no sound to play, a playback ends as soon as it starts, and there is nothing to release.</summary>
         private sealed class AudioPlayer(AudioManager manager) : IAudioPlayer
         {
-            public void Play() => Interlocked.Increment(ref manager._playCount);
+            public event EventHandler? PlaybackEnded;
+            public void Play()
+            {
+                Interlocked.Increment(ref manager._playCount);
+                PlaybackEnded?.Invoke(this, EventArgs.Empty);
+            }
+            public void Dispose() { }
         }
     }
 

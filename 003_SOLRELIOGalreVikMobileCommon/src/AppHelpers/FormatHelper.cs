@@ -95,13 +95,13 @@ public static class FormatHelper
     /// </summary>
     public static string? LibelleAndVentilText(string? libelle, string? codeVentil1, string? codeVentil2, string? codeVentil3)
     {
-        // A null libelle gives an empty builder, so the result can start directly with the
-        // ventilations.
+        // A null or empty libelle gives an empty builder, and the result then starts directly with
+        // the ventilations, without a separator.
         var sb = new System.Text.StringBuilder(libelle);
         var ventils = Combine(codeVentil1, codeVentil2, codeVentil3);
         if (!string.IsNullOrEmpty(ventils))
         {
-            sb.Append(Separateur).Append(ventils);
+            sb.Append(sb.Length > 0 ? Separateur : null).Append(ventils);
         }
 
         return sb.ToString();

@@ -20,6 +20,8 @@ namespace SOLRELIO.GalreVik.Mobile.Common.Audio
             // Reopens the packaged error.mp3 on each call and blocks until the stream is open.
             var stream = FileSystem.OpenAppPackageFileAsync("error.mp3").Result;
             var player = _audioManager.CreatePlayer(stream);
+            // The player and its stream are released once the beep has played.
+            player.PlaybackEnded += (s, e) => { player.Dispose(); stream.Dispose(); };
             player.Play();
             return true;
         }

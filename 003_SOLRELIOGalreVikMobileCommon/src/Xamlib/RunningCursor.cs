@@ -10,6 +10,7 @@ public class RunningCursor : IDisposable
 {
   private readonly IRunningAware _runningAware;
   private System.Timers.Timer? _timer = null;
+  private readonly object _gate = new();
 
   #region CONSTRUCTOR
   /// <summary>
@@ -28,8 +29,8 @@ public class RunningCursor : IDisposable
     {
       _timer = new System.Timers.Timer(delay);
       // Elapsed fires on a thread-pool thread, not the UI thread, and AutoReset is left on, so it
-      // keeps setting the flag until Dispose.
-      _timer.Elapsed += (object? o, ElapsedEventArgs i) => _runningAware.IsLongRunning = true;
+      // keeps setting the flag until Dispose; one already queued when Dispose runs sets nothing.
+      _timer.Elapsed += (object? o, ElapsedEventArgs i) => { lock (_gate) if (_timer != null) _runningAware.IsLongRunning = true; };
       _timer.Start();
     }
   }
@@ -41,13 +42,16 @@ public class RunningCursor : IDisposable
   /// </summary>
   public void Dispose()
   {
-    // The timer is stopped before both flags are cleared, but an Elapsed already queued can still
-    // set IsLongRunning afterwards.
-    _timer?.Stop();
-    _timer?.Dispose();
-    _timer = null;
-    _runningAware.IsRunning = false;
-    _runningAware.IsLongRunning = false;
+    // The timer is stopped before both flags are cleared, under the lock that an Elapsed already
+    // queued takes before it looks whether the timer is still there.
+    lock (_gate)
+    {
+      _timer?.Stop();
+      _timer?.Dispose();
+      _timer = null;
+      _runningAware.IsRunning = false;
+      _runningAware.IsLongRunning = false;
+    }
   }
   #endregion IDISPOSABLE
 }

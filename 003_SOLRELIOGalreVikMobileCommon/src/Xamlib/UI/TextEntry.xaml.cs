@@ -124,17 +124,20 @@ public partial class TextEntry : ContentView
 
   #region OVERRIDES
   /// <summary>
-  /// The handler is attached each time the context changes and is never detached from an earlier
-  /// context.
+  /// The handler is detached from the earlier context, then attached to the new one.
   /// </summary>
   protected override void OnBindingContextChanged()
   {
     base.OnBindingContextChanged();
+    if (_validatable != null) _validatable.ErrorsChanged -= Validatable_ErrorsChanged;
+    _validatable = this.BindingContext as ValidatableViewModelBase;
     if (this.BindingContext is ValidatableViewModelBase validatable)
     {
       validatable.ErrorsChanged += Validatable_ErrorsChanged;
     }
   }
+
+  private ValidatableViewModelBase? _validatable;
   #endregion OVERRIDES
 
   #region PRIVATE METHOD
