@@ -168,10 +168,9 @@ namespace BelvaLio.Components
 
         private void Unload()
         {
-            // This repeats the Load guard so the unregister matches the register. If the context
-            // becomes null between Load and Unload, the registration stays, but the weak messenger
-            // still lets the view be collected.
-            if (BindingContext is null) return;
+            // The unregister matches the register: it runs whenever Load registered, even if the
+            // context has become null since, so the next Load can register again.
+            if (!WeakReferenceMessenger.Default.IsRegistered<ViewFocusMessage, string>(this, "FocusQuantityEntry")) return;
 
             WeakReferenceMessenger.Default.Unregister<ViewFocusMessage, string>(this, "FocusQuantityEntry");
         }

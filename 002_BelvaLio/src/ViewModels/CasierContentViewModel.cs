@@ -47,7 +47,7 @@ public partial class CasierContentViewModel : ViewModelBase
     private readonly Proxy _proxy;
     private readonly ILogger<CasierContentViewModel> _logger;
 
-    private IList<ArtLotStockListItem> _artStocksSource;
+    private IList<ArtLotStockListItem> _artStocksSource = new List<ArtLotStockListItem>();
     public RangeObservableCollection<ArtLotStockListItem> ArtStocks { get; set; } = new();
 
     public CasierContentViewModel(INavigationService navigationService,
@@ -234,7 +234,7 @@ public partial class CasierContentViewModel : ViewModelBase
     private void ApplyFilter()
     {
         // An empty search shows the whole source list unfiltered. ApplyFilter can run from
-        // OnSearchChanged before LoadData has filled _artStocksSource.
+        // OnSearchChanged before LoadData has filled _artStocksSource, which is then empty.
         if (string.IsNullOrEmpty(Search))
             ArtStocks.ReplaceRange(_artStocksSource);
         else

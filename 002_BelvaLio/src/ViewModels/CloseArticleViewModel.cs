@@ -285,10 +285,18 @@ namespace BelvaLio.ViewModels
 
             try
             {
-                await LoadNextArticleToClose();
+                var hasNext = await LoadNextArticleToClose();
+                // A refresh that finds nothing left closes the location, as the last Apply does.
+                if (!hasNext)
+                    await _repo.CloseCasierAsync(_localStore.StockCasier.CodeStock, _localStore.StockCasier.CodeCasier);
                 // IsRefreshing is cleared on both paths so the pull-to-refresh spinner always
-                // stops. A refresh that finds nothing left does not close the location.
+                // stops.
                 IsRefreshing = false;
+                if (!hasNext)
+                {
+                    await PageDialogService.DisplayAlertAsync(string.Empty, Resources.CloseLockerFinished, AppResources.Ok);
+                    await NavigationService.GoBackAsync();
+                }
             }
             catch (Exception ex)
             {
