@@ -286,14 +286,13 @@ namespace BelvaLio.ViewModels
             try
             {
                 var hasNext = await LoadNextArticleToClose();
-                // A refresh that finds nothing left closes the location, as the last Apply does.
-                if (!hasNext)
-                    await _repo.CloseCasierAsync(_localStore.StockCasier.CodeStock, _localStore.StockCasier.CodeCasier);
                 // IsRefreshing is cleared on both paths so the pull-to-refresh spinner always
                 // stops.
                 IsRefreshing = false;
+                // A refresh that finds nothing left closes the location, as the last Apply does.
                 if (!hasNext)
                 {
+                    await _repo.CloseCasierAsync(_localStore.StockCasier.CodeStock, _localStore.StockCasier.CodeCasier);
                     await PageDialogService.DisplayAlertAsync(string.Empty, Resources.CloseLockerFinished, AppResources.Ok);
                     await NavigationService.GoBackAsync();
                 }
