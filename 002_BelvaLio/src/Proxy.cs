@@ -68,10 +68,8 @@ namespace BelvaLio
         {
             // with_closed=true asks for closed locations as well, so the list can also show
             // locations that can be reopened.
-            var r = new WebApiClient(HttpClientFactory, EndPointUrl, jw)
+            return await new WebApiClient(HttpClientFactory, EndPointUrl, jw)
                .GetAsync<IList<InventStockCasierListItem>>($"{DossierName}/invent/stocks-casiers?with_closed=true");
-
-            return await r;
         }
         /// <summary>
         /// Infos sur l'inventaire
@@ -95,9 +93,7 @@ namespace BelvaLio
             codeCasier = QueryBuilder.UrlEncode(codeCasier);
             // The stock and location codes are joined with a "+" in one path segment, for example
             // code=STO+12.
-            var ret =  await api.GetAsync<InventStockCasierStats>($"{DossierName}/invent/stocks-casiers/code={codeStock}+{codeCasier}/stats", true);
-
-            return ret;
+            return await api.GetAsync<InventStockCasierStats>($"{DossierName}/invent/stocks-casiers/code={codeStock}+{codeCasier}/stats", true);
         }
 
         /// <summary>
@@ -134,8 +130,7 @@ namespace BelvaLio
 
             // qb is put right after "info-stock" with nothing added, so it must give its own
             // leading separator.
-            var ret = await api.GetAsync<InventArtLotStock>($"{DossierName}/invent/articles/{idArticle}/info-stock{qb}");
-            return ret;
+            return await api.GetAsync<InventArtLotStock>($"{DossierName}/invent/articles/{idArticle}/info-stock{qb}");
         }
 
         /// <summary>

@@ -22,7 +22,7 @@ public abstract class InventStats
             if (ArtLotsToCount == 0)
                 return 1;
 
-            return (double)ArtLotsOnInv / (double)ArtLotsTot;
+            return (double)ArtLotsOnInv / ArtLotsTot;
         }
     }
 

@@ -567,7 +567,7 @@ namespace BelvaLio.ViewModels
         /// <summary>
         /// Gets the quantity decimals
         /// </summary>
-        public int DecimalesQu => (int)(_appContext?.Dossier?.DecimalesQu ?? 0);
+        public int DecimalesQu => _appContext?.Dossier?.DecimalesQu ?? 0;
 
         /// <summary>
         /// Ctor

@@ -313,7 +313,7 @@ namespace BelvaLio.ViewModels
         /// <value>
         /// The quantity decimals
         /// </value>
-        public int DecimalesQu => (int)(_appContext?.Dossier?.DecimalesQu ?? 0);
+        public int DecimalesQu => _appContext?.Dossier?.DecimalesQu ?? 0;
 
         /// <summary>
         /// Ctor

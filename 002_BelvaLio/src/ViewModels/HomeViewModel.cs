@@ -251,10 +251,9 @@ namespace BelvaLio.ViewModels
 
         private void MapData()
         {
-            var today = DateTime.Today;
             // These are whole days elapsed, truncated by the int casts below. A start 10 days ago
             // at midnight gives 10, but one at 08:00 gives 9.67, shown as 9.
-            var nbJours = today.Subtract(_localStore.InvGroup.StartDate).TotalDays;
+            var nbJours = DateTime.Today.Subtract(_localStore.InvGroup.StartDate).TotalDays;
             InvGroupExpired = _localStore.InvGroup.Status == InvGroupStatus.Expired;
             // Admins and other users get different texts, each formatted with the day count; any
             // other status hides the warning.
@@ -277,7 +276,7 @@ namespace BelvaLio.ViewModels
             ClosedText = IsClosing ? BelvaLio.Properties.Resources.LockerIsClosing : null;
             // This flag only feeds the view; CreateGroupCommand itself checks IsAdmin and
             // IsClosing but not the status.
-            CanCreateGroup = IsAdmin && !IsClosing && (uint)_localStore.InvGroup.Status != 0;
+            CanCreateGroup = IsAdmin && !IsClosing && _localStore.InvGroup.Status != InvGroupStatus.Normal;
         }
     }
 }

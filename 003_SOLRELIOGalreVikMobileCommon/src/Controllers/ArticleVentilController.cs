@@ -155,7 +155,7 @@ namespace SOLRELIO.GalreVik.Mobile.Common.Controllers
                 {
                     return null;
                 }
-                ((IVentilation)artLot).SetVentil(ventil);
+                artLot.SetVentil(ventil);
             }
             // One dialog covers serial number, lot and expiry date. The flags decide which fields
             // it requires.
@@ -174,7 +174,7 @@ namespace SOLRELIO.GalreVik.Mobile.Common.Controllers
                 {
                     return null;
                 }
-                ((ISerialLot)artLot).SetSerialLot(serLot);
+                artLot.SetSerialLot(serLot);
             }
             return artLot;
         }
