@@ -37,7 +37,7 @@ namespace Plugin.Maui.Audio
         }
     }
 
-    public static class AudioMauiAppBuilderExtensions
+    public static class MauiAppBuilderExtensions
     {
         public static MauiAppBuilder AddAudio(this MauiAppBuilder builder)
         {
