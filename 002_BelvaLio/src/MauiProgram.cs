@@ -15,7 +15,7 @@ public static class MauiProgram
     {
         var builder = MauiApp.CreateBuilder();
         builder
-            .ConfigureSyncfusionCore() // Ajout de Shyncfusion   
+            .ConfigureSyncfusionCore() // Ajout de Syncfusion   
             .UseMauiApp<App>()
             .AddAudio()
             .UseMauiCommunityToolkit()
@@ -25,7 +25,7 @@ public static class MauiProgram
                 fonts.AddFont("OpenSans-Semibold.ttf", "OpenSansSemibold");
             });
             
-        builder.UserAppSentry("BelvaLio");
+        builder.UseAppSentry("BelvaLio");
 
          // Every registration must come before the app is built below.
          builder.Services.ConfigureHttpClient().AddNavigation().AddSolrelioCommon().AddBelvaLioDependencies()
@@ -36,7 +36,7 @@ public static class MauiProgram
         Ioc.Default.ConfigureServices(app.Services);
         
         // Runs after Ioc.Default is configured.
-        ServiceCollectionExtensions.InitializedScannerService();
+        ServiceCollectionExtensions.InitializeScannerService();
         
 
         return app;

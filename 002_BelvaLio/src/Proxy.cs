@@ -16,14 +16,14 @@ namespace BelvaLio
     /// </summary>
     public class Proxy : ProxyBase
     {
-        private readonly IJsonTypeInfoResolver jw;
+        private readonly IJsonTypeInfoResolver _jsonTypeInfoResolver;
 
         public Proxy(AppSettings appSettings, IMyAppContext appContext,
                 IMapper mapper,
                 IHttpClientFactory httpClientFactory, IJsonTypeInfoResolver jsonTypeInfoResolver) :
               base(httpClientFactory, appSettings, appContext, mapper, "invent")
         {
-            jw = jsonTypeInfoResolver;
+            _jsonTypeInfoResolver = jsonTypeInfoResolver;
         }
 
         /// <summary>
@@ -43,7 +43,7 @@ namespace BelvaLio
         /// </summary>
         public async Task<InvGroup> GetLastInvGroupAsync()
         {
-            var api = new WebApiClient(HttpClientFactory, EndPointUrl, jw);
+            var api = new WebApiClient(HttpClientFactory, EndPointUrl, _jsonTypeInfoResolver);
             return await api.GetAsync<InvGroup>($"{DossierName}/invent/groups/last");
 
         }
@@ -53,7 +53,7 @@ namespace BelvaLio
         /// </summary>
         public async Task CreateInvGroupAsync()
         {
-            var api = new WebApiClient(HttpClientFactory, EndPointUrl, jw);
+            var api = new WebApiClient(HttpClientFactory, EndPointUrl, _jsonTypeInfoResolver);
             // The POST sends no body. The reply is not read.
             await api.PostAsync<string>($"{DossierName}/invent/groups", null);
         }
@@ -68,7 +68,7 @@ namespace BelvaLio
         {
             // with_closed=true asks for closed locations as well, so the list can also show
             // locations that can be reopened.
-            return await new WebApiClient(HttpClientFactory, EndPointUrl, jw)
+            return await new WebApiClient(HttpClientFactory, EndPointUrl, _jsonTypeInfoResolver)
                .GetAsync<IList<InventStockCasierListItem>>($"{DossierName}/invent/stocks-casiers?with_closed=true");
         }
         /// <summary>
@@ -76,7 +76,7 @@ namespace BelvaLio
         /// </summary>
         public async Task<InventPosStats> GetStatsAsync()
         {
-            var api = new WebApiClient(HttpClientFactory, EndPointUrl, jw);
+            var api = new WebApiClient(HttpClientFactory, EndPointUrl, _jsonTypeInfoResolver);
             return await api.GetAsync<InventPosStats>($"{DossierName}/invent/stats");
         }
         /// <summary>
@@ -86,7 +86,7 @@ namespace BelvaLio
         /// <param name="codeCasier">(min:1,max:20)</param>
         public async Task<InventStockCasierStats> GetStockCasierStatsAsync(string codeStock, string codeCasier)
         {
-            var api = new WebApiClient(HttpClientFactory, EndPointUrl, jw);
+            var api = new WebApiClient(HttpClientFactory, EndPointUrl, _jsonTypeInfoResolver);
             // Both codes are URL-encoded before going into the path. A "+" or "/" inside a code
             // would otherwise change the route.
             codeStock = QueryBuilder.UrlEncode(codeStock);
@@ -101,7 +101,7 @@ namespace BelvaLio
         /// </summary>
         public async Task<IList<ArtLotStockListItem>> GetStockCasierContentAsync(string codeStock, string codeCasier)
         {
-            var api = new WebApiClient(HttpClientFactory, EndPointUrl, jw);
+            var api = new WebApiClient(HttpClientFactory, EndPointUrl, _jsonTypeInfoResolver);
             codeStock = QueryBuilder.UrlEncode(codeStock);
             codeCasier = QueryBuilder.UrlEncode(codeCasier);
             return await api.GetAsync<IList<ArtLotStockListItem>>($"{DossierName}/invent/stocks-casiers/code={codeStock}+{codeCasier}/content");
@@ -118,7 +118,7 @@ namespace BelvaLio
                 return null;
 
 
-            var api = new WebApiClient(HttpClientFactory, EndPointUrl, jw);
+            var api = new WebApiClient(HttpClientFactory, EndPointUrl, _jsonTypeInfoResolver);
             var qb = new QueryBuilder();
             qb.Add("codeventil1", codeVentil1);
             qb.Add("codeventil2", codeVentil2);
@@ -145,7 +145,7 @@ namespace BelvaLio
             // checks for zero before closing.
             qb.Add("take", 1);
 
-            var api = new WebApiClient(HttpClientFactory, EndPointUrl, jw);
+            var api = new WebApiClient(HttpClientFactory, EndPointUrl, _jsonTypeInfoResolver);
             return await api.GetAsync<InventArtToCloseBundle>($"{DossierName}/invent/articles/not-in-inv{qb}");
         }
 
@@ -182,7 +182,7 @@ namespace BelvaLio
                 SumToInv = sumToInv
             };
 
-            var api = new WebApiClient(HttpClientFactory, EndPointUrl, jw);
+            var api = new WebApiClient(HttpClientFactory, EndPointUrl, _jsonTypeInfoResolver);
             await api.PostAsync<dynamic>($"{DossierName}/invent", dto);
 
             // The default location is set only after the count has been posted. If the POST
@@ -223,7 +223,7 @@ namespace BelvaLio
                 ToClose = true
             };
 
-            var api = new WebApiClient(HttpClientFactory, EndPointUrl, jw);
+            var api = new WebApiClient(HttpClientFactory, EndPointUrl, _jsonTypeInfoResolver);
             // The closing POST comes first, then the stats are read, so the returned stats show
             // the location after it was closed.
             await api.PostAsync<string>($"{DossierName}/invent/closecasierall", dto);
@@ -245,7 +245,7 @@ namespace BelvaLio
                 ToClose = true
             };
 
-            var api = new WebApiClient(HttpClientFactory, EndPointUrl, jw);
+            var api = new WebApiClient(HttpClientFactory, EndPointUrl, _jsonTypeInfoResolver);
             // This is the same route and body as ReOpenCasier. Only ToClose differs, true here.
             await api.PatchAsync<string>($"{DossierName}/invent/casiers/InvGroupIdClo", dto);
             return await GetStockCasierStatsAsync(codeStock, codeCasier);
@@ -264,7 +264,7 @@ namespace BelvaLio
                 CodeCasier = codeCasier,
                 ToClose = false
             };
-            var api = new WebApiClient(HttpClientFactory, EndPointUrl, jw);
+            var api = new WebApiClient(HttpClientFactory, EndPointUrl, _jsonTypeInfoResolver);
             await api.PatchAsync<string>($"{DossierName}/invent/casiers/InvGroupIdClo", dto);
         }
     }

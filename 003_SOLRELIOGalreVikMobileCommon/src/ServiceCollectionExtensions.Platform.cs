@@ -10,7 +10,7 @@ public static partial class ServiceCollectionExtensions
     /// Starts Sentry for the app and reports every unhandled exception to it. No DSN is set here,
     /// so nothing leaves the device.
     /// </summary>
-    public static MauiAppBuilder UserAppSentry(this MauiAppBuilder builder, string appName)
+    public static MauiAppBuilder UseAppSentry(this MauiAppBuilder builder, string appName)
     {
         SentrySdk.Init(options =>
         {
@@ -30,7 +30,7 @@ public static partial class ServiceCollectionExtensions
     /// Gives the scanner the symbologies a warehouse uses. It is enabled later, once an activity
     /// exists.
     /// </summary>
-    public static void InitializedScannerService()
+    public static void InitializeScannerService()
     {
         Ioc.Default.GetRequiredService<IScannerService>().SetConfig(new ZebraScannerConfig
         {

@@ -81,7 +81,7 @@ public partial class CasierViewModel : SignedInViewModelBase
     private string _invGroupText;
 
     [ObservableProperty]
-    private string _invGroupWarningTest;
+    private string _invGroupWarningText;
 
     [ObservableProperty]
     [NotifyCanExecuteChangedFor(nameof(CloseLockerCommand))]
@@ -480,7 +480,7 @@ public partial class CasierViewModel : SignedInViewModelBase
         // The group texts, as on HomePage.
         var nbJours = DateTime.Today.Subtract(_localStore.InvGroup.StartDate).TotalDays;
         InvGroupExpired = _localStore.InvGroup.Status == InvGroupStatus.Expired;
-        InvGroupWarningTest = _localStore.InvGroup.Status switch
+        InvGroupWarningText = _localStore.InvGroup.Status switch
         {
             InvGroupStatus.Old =>
                 string.Format(IsAdmin ? BelvaLio.Properties.Resources.InvGroupTooOld1 : BelvaLio.Properties.Resources.InvGroupTooOld2, (int)nbJours),

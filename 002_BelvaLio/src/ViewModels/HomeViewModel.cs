@@ -69,7 +69,7 @@ namespace BelvaLio.ViewModels
         private string _invGroupText;
 
         [ObservableProperty]
-        private string _invGroupWarningTest;
+        private string _invGroupWarningText;
 
         [ObservableProperty]
         [NotifyCanExecuteChangedFor(nameof(CreateGroupCommand))]
@@ -257,7 +257,7 @@ namespace BelvaLio.ViewModels
             InvGroupExpired = _localStore.InvGroup.Status == InvGroupStatus.Expired;
             // Admins and other users get different texts, each formatted with the day count; any
             // other status hides the warning.
-            InvGroupWarningTest = _localStore.InvGroup.Status switch
+            InvGroupWarningText = _localStore.InvGroup.Status switch
             {
                 InvGroupStatus.Normal => null,
                 InvGroupStatus.Old => 

@@ -50,7 +50,7 @@ public partial class EditSerialLotViewModel : ValidatableViewModelBase, IDialogA
   #region Fields
 
   [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
-  private ILogger<EditSerialLotViewModel> me;
+  private ILogger<EditSerialLotViewModel> _logger;
 
   private readonly ProxyBase _proxy;
 
@@ -117,7 +117,7 @@ public partial class EditSerialLotViewModel : ValidatableViewModelBase, IDialogA
 
   public EditSerialLotViewModel(IProxy proxy, ILogger<EditSerialLotViewModel> logger)
   {
-    me = logger;
+    _logger = logger;
     // The constructor throws InvalidCastException if the injected IProxy does not derive from
     // ProxyBase.
     _proxy = (ProxyBase)proxy;
@@ -173,7 +173,7 @@ public partial class EditSerialLotViewModel : ValidatableViewModelBase, IDialogA
     catch (Exception ex)
     {
       Message = UserNotification.GetExceptionMessage(ex);
-      me.LogCritical("An unexpected error happened: {ex}", ex);
+      _logger.LogCritical("An unexpected error happened: {ex}", ex);
     }
   }
 
@@ -251,7 +251,7 @@ public partial class EditSerialLotViewModel : ValidatableViewModelBase, IDialogA
     catch (Exception ex)
     {
       Message = UserNotification.GetExceptionMessage(ex);
-      me.LogCritical("An unexpected error happened: {ex}", ex);
+      _logger.LogCritical("An unexpected error happened: {ex}", ex);
     }
   }
 

@@ -19,7 +19,7 @@ public static class TapCommandBehavior
 
     public static readonly BindableProperty CommandParameterProperty =
         BindableProperty.Create("CommandParameter", typeof(object), typeof(TapCommandBehavior), default,
-            propertyChanged: OnCommandPropertyChanged);
+            propertyChanged: OnCommandParameterChanged);
 
     public static object GetCommandParameter(BindableObject view) => view.GetValue(CommandParameterProperty);
     public static void SetCommandParameter(BindableObject view, object value) => view.SetValue(CommandParameterProperty, value);
@@ -30,26 +30,26 @@ public static class TapCommandBehavior
         // XAML. Null to null does nothing.
         if (oldValue != null && newValue == null)
         {
-            RemoveTabGestureRecognizer(bindable);
+            RemoveTapGestureRecognizer(bindable);
         }
         else if (newValue is ICommand command)
         {
             // An existing tap recognizer is reused, so its Command is overwritten rather than a
             // second one being added.
-            var tapGestureRecognizer = EnsureTabGestureRecognizer(bindable);
+            var tapGestureRecognizer = EnsureTapGestureRecognizer(bindable);
             tapGestureRecognizer.Command = command;
         }
     }
 
-    private static void OnCommandPropertyChanged(BindableObject bindable, object oldValue, object newValue)
+    private static void OnCommandParameterChanged(BindableObject bindable, object oldValue, object newValue)
     {
         // Setting only a parameter still creates a recognizer, which has no command until Command
         // is set.
-        var tapGestureRecognizer = EnsureTabGestureRecognizer(bindable);
+        var tapGestureRecognizer = EnsureTapGestureRecognizer(bindable);
         tapGestureRecognizer.CommandParameter = newValue;
     }
 
-    private static TapGestureRecognizer EnsureTabGestureRecognizer(BindableObject bindable)
+    private static TapGestureRecognizer EnsureTapGestureRecognizer(BindableObject bindable)
     {
         // The host must be a View, otherwise the cast throws InvalidCastException.
         var view =  (View)bindable;
@@ -64,7 +64,7 @@ public static class TapCommandBehavior
         return tapGestureRecognizer;
     }
 
-    private static void RemoveTabGestureRecognizer(BindableObject bindable)
+    private static void RemoveTapGestureRecognizer(BindableObject bindable)
     {
         var view = (View)bindable;
         // Only the first tap recognizer is removed. Any further ones stay.

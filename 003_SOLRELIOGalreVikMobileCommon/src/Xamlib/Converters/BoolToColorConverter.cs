@@ -23,17 +23,17 @@ public class BoolToColorConverter : IValueConverter
     Color? color = null;
     // A non-bool value or an empty parameter gives DoNothing, so the target keeps its current
     // value.
-    if(parameter is string pass && !string.IsNullOrEmpty(pass)
-      && value is bool iPass)
+    if(parameter is string colors && !string.IsNullOrEmpty(colors)
+      && value is bool isTrue)
     {
-      string[] passes = pass.Split('|');
-      if (iPass)
+      string[] colorNames = colors.Split('|');
+      if (isTrue)
       {
-        color = GetColor(passes[0].Trim());
+        color = GetColor(colorNames[0].Trim());
       }
-      else if(passes.Length >= 2)
+      else if(colorNames.Length >= 2)
       {
-        color = GetColor(passes[1].Trim());
+        color = GetColor(colorNames[1].Trim());
       }
     }
     return color ?? Binding.DoNothing;
