@@ -53,10 +53,9 @@ namespace Stubs.Server
             var api = app.MapGroup("/api/{dossier}");
             api.AddEndpointFilter(async (ctx, next) => CheckVersion(ctx.HttpContext, d) ?? await next(ctx));
 
-            // #1
             api.MapGet("/invent/appversionmin", () => Results.Json(d.MinAppVersion));
 
-            // #2 bad credentials: 200 with null
+            // bad credentials: 200 with null
             api.MapPost("/authenticate", async (HttpRequest req) =>
             {
                 var body = await Body<SignIn>(req);
@@ -74,10 +73,8 @@ namespace Stubs.Server
                 }
             });
 
-            // #3
             api.MapGet("/galrevik/dossier", () => { lock (d) return Results.Json(d.Dossier); });
 
-            // #4
             api.MapGet("/invent/groups/last", () =>
             {
                 lock (d)
@@ -87,7 +84,6 @@ namespace Stubs.Server
                 }
             });
 
-            // #5
             api.MapPost("/invent/groups", () =>
             {
                 lock (d)
@@ -98,7 +94,6 @@ namespace Stubs.Server
                 }
             });
 
-            // #6
             api.MapGet("/invent/stocks-casiers", (HttpRequest req) =>
             {
                 lock (d)
@@ -116,7 +111,6 @@ namespace Stubs.Server
                 }
             });
 
-            // #7
             api.MapGet("/invent/stats", () =>
             {
                 lock (d)
@@ -126,7 +120,7 @@ namespace Stubs.Server
                 }
             });
 
-            // #8 404 (no body) when the location is unknown
+            // 404 (no body) when the location is unknown
             api.MapGet("/invent/stocks-casiers/{code}/stats", (HttpContext ctx) =>
             {
                 var (stock, casier) = CodeSegment(ctx);
@@ -144,7 +138,7 @@ namespace Stubs.Server
                 }
             });
 
-            // #9 lots expected or counted at the location
+            // lots expected or counted at the location
             api.MapGet("/invent/stocks-casiers/{code}/content", (HttpContext ctx) =>
             {
                 var (stock, casier) = CodeSegment(ctx);
@@ -169,7 +163,7 @@ namespace Stubs.Server
                 }
             });
 
-            // #10 always 200 for a known article
+            // always 200 for a known article
             api.MapGet("/invent/articles/{id:guid}/info-stock", (Guid id, HttpRequest req) =>
             {
                 lock (d)
@@ -179,7 +173,6 @@ namespace Stubs.Server
                 }
             });
 
-            // #11
             api.MapGet("/invent/articles/not-in-inv", (HttpRequest req) =>
             {
                 var stock = ServerData.U(Q(req, "codestock"));
@@ -192,7 +185,7 @@ namespace Stubs.Server
                 }
             });
 
-            // #12 a count, replacing or adding to the one of the current group
+            // a count, replacing or adding to the one of the current group
             api.MapPost("/invent", async (HttpRequest req) =>
             {
                 var dto = await Body<CreateInvent>(req);
@@ -218,7 +211,7 @@ namespace Stubs.Server
                 }
             });
 
-            // #13 JSON Patch: replace /StockCasierDef
+            // JSON Patch: replace /StockCasierDef
             api.MapPatch("/articles/{id:guid}", async (Guid id, HttpRequest req) =>
             {
                 var ops = await Body<List<PatchOp>>(req);
@@ -239,7 +232,7 @@ namespace Stubs.Server
                 }
             });
 
-            // #14 closes a location after counting 0 for every lot still to count
+            // closes a location after counting 0 for every lot still to count
             api.MapPost("/invent/closecasierall", async (HttpRequest req) =>
             {
                 var dto = await Body<CloseCasier>(req);
@@ -259,7 +252,7 @@ namespace Stubs.Server
                 }
             });
 
-            // #15 / #16 close or reopen a location
+            // close or reopen a location
             api.MapPatch("/invent/casiers/InvGroupIdClo", async (HttpRequest req) =>
             {
                 var dto = await Body<CloseCasier>(req);
@@ -271,7 +264,6 @@ namespace Stubs.Server
                 }
             });
 
-            // #17
             api.MapGet("/casiers", () =>
             {
                 lock (d)
@@ -279,7 +271,7 @@ namespace Stubs.Server
                         .Select(c => new { c.Id, c.IdStock, c.CodeStock, c.CodeCasier, c.Libelle, c.Disabled }).ToList());
             });
 
-            // #18 404 (no body) when no casier has that barcode
+            // 404 (no body) when no casier has that barcode
             api.MapGet("/casiers/{cb}", (HttpContext ctx) =>
             {
                 var cb = Segment(ctx, "codebar=");
@@ -291,7 +283,7 @@ namespace Stubs.Server
                 }
             });
 
-            // #19 search by text tokens or by article barcode, ordered by reference, paged
+            // search by text tokens or by article barcode, ordered by reference, paged
             api.MapGet("/articles", (HttpRequest req) =>
             {
                 var search = Q(req, "search").Trim();
@@ -311,7 +303,7 @@ namespace Stubs.Server
                 }
             });
 
-            // #20 / #21 404 (no body) when unknown
+            // 404 (no body) when unknown
             api.MapGet("/articles/{key}/info", (HttpContext ctx, string key) =>
             {
                 lock (d)
@@ -328,7 +320,7 @@ namespace Stubs.Server
                 }
             });
 
-            // #22 an article barcode or one of its lot barcodes
+            // an article barcode or one of its lot barcodes
             api.MapGet("/articles/{key}/hascodebar/{cb}", (HttpContext ctx, string key) =>
             {
                 var cb = Uri.UnescapeDataString(RawPath(ctx).Last());
@@ -340,7 +332,7 @@ namespace Stubs.Server
                 }
             });
 
-            // #23 404 (no body) when the article has no ventilation group
+            // 404 (no body) when the article has no ventilation group
             api.MapGet("/articles/{id:guid}/groupeventil", (Guid id) =>
             {
                 lock (d)
@@ -350,12 +342,11 @@ namespace Stubs.Server
                 }
             });
 
-            // #24 / #25 / #26 elements allowed for the article
+            // elements allowed for the article
             api.MapGet("/articles/{id:guid}/ventils1", (Guid id) => Ventils(d, id, 1, null));
             api.MapGet("/articles/{id:guid}/ventils1/{idElement1:guid}/ventils2", (Guid id, Guid idElement1) => Ventils(d, id, 2, idElement1));
             api.MapGet("/articles/{id:guid}/ventils3", (Guid id) => Ventils(d, id, 3, null));
 
-            // #27
             api.MapGet("/ventilations/groupes", () =>
             {
                 lock (d)
@@ -366,7 +357,6 @@ namespace Stubs.Server
                     }).ToList());
             });
 
-            // #28
             api.MapGet("/ventilations/groupes/{id:guid}", (Guid id, HttpRequest req) =>
             {
                 lock (d)
@@ -376,7 +366,6 @@ namespace Stubs.Server
                 }
             });
 
-            // #29
             api.MapGet("/ventilations/natures/{id:guid}/elements", (Guid id) =>
             {
                 lock (d)
@@ -386,7 +375,7 @@ namespace Stubs.Server
                 }
             });
 
-            // #30 per location, the article's stock matching ventilation and serial/lot ("-i" = any)
+            // per location, the article's stock matching ventilation and serial/lot ("-i" = any)
             api.MapGet("/articles/{id:guid}/stocks-casiers-qu", (Guid id, HttpRequest req) =>
             {
                 lock (d)
@@ -405,7 +394,7 @@ namespace Stubs.Server
                 }
             });
 
-            // #31 per serial/lot, the article's stock matching ventilation and location ("-i" = any)
+            // per serial/lot, the article's stock matching ventilation and location ("-i" = any)
             api.MapGet("/articles/{id:guid}/serials-lots-qu", (Guid id, HttpRequest req) =>
             {
                 lock (d)
@@ -424,7 +413,7 @@ namespace Stubs.Server
                 }
             });
 
-            // #32 lot barcodes only; 404 (no body) otherwise
+            // lot barcodes only; 404 (no body) otherwise
             api.MapGet("/articles/lots/{cb}", (HttpContext ctx) =>
             {
                 var cb = Segment(ctx, "codebar=");
@@ -435,7 +424,6 @@ namespace Stubs.Server
                 }
             });
 
-            // #33
             api.MapGet("/articles/{id:guid}/info-stock", (Guid id, HttpRequest req) =>
             {
                 lock (d)
@@ -451,7 +439,7 @@ namespace Stubs.Server
                 }
             });
 
-            // #34 a new article, with its barcode (article or lot)
+            // a new article, with its barcode (article or lot)
             api.MapPost("/articles", async (HttpRequest req) =>
             {
                 var dto = await Body<ArticleCreate>(req);
@@ -475,7 +463,7 @@ namespace Stubs.Server
                 }
             });
 
-            // #35 a lot barcode
+            // a lot barcode
             api.MapPost("/articles/{id:guid}/lots", async (Guid id, HttpRequest req) =>
             {
                 var dto = await Body<ArticleCreate>(req);
@@ -487,7 +475,7 @@ namespace Stubs.Server
                 }
             });
 
-            // #36 an article barcode
+            // an article barcode
             api.MapPost("/articles/{id:guid}/cles", async (Guid id, HttpRequest req) =>
             {
                 var dto = await Body<ArticleCreate>(req);
@@ -502,7 +490,6 @@ namespace Stubs.Server
                 }
             });
 
-            // #37
             api.MapPost("/printjobs", async (HttpRequest req) =>
             {
                 var dto = await Body<PrintJob>(req);
@@ -690,7 +677,7 @@ namespace Stubs.Server
             public string? CodeCasier { get; set; }
         }
 
-        /// <summary>ArticleCreateShort, and the lot/key barcode bodies of #35 and #36.</summary>
+        /// <summary>ArticleCreateShort, and the barcode bodies of POST articles/{id}/lots and articles/{id}/cles.</summary>
         class ArticleCreate : LotAt
         {
             public bool IsCodeBarLot { get; set; }
