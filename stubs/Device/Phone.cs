@@ -372,8 +372,8 @@ public sealed class Phone : IDisposable
         input.Text = text;
         switch (input)
         {
-            case Entry entry: ((IEntryController)entry).SendCompleted(); break;
-            case SearchBar bar: ((ISearchBarController)bar).OnSearchButtonPressed(); break;
+            case Entry entry: entry.SendCompleted(); break;
+            case SearchBar bar: bar.OnSearchButtonPressed(); break;
         }
     });
 
