@@ -45,7 +45,7 @@ internal static class ConfigureServices
 	/// </summary>
 	public static IServiceCollection AddServices(this IServiceCollection services)
 	{
-		// 2 View models
+		// View models
 		services.AddTransient<ArticleViewModel>()
 				.AddTransient<ArticleDetailsViewModel>()
 				.AddTransient<BrowseInvCasiersViewModel>()
@@ -67,7 +67,7 @@ internal static class ConfigureServices
 	/// </summary>
 	public static IServiceCollection AddViews(this IServiceCollection services)
 	{
-		// 1 Views
+		// Views
 		services.AddTransient<ArticleDetailsView>()
 				.AddTransient<ArticlePage>()
 				.AddTransient<BrowseInvCasiersPage>()
