@@ -9,6 +9,6 @@ global using SOLRELIO.GalreVik.Mobile.Common.AppHelpers;
 global using SOLRELIO.GalreVik.Mobile.Common.Services.Dialogs;
 global using SOLRELIO.GalreVik.Mobile.Common.Sys.Collections.ObjectModel;
 global using SOLRELIO.GalreVik.Mobile.Common.ViewModels;
-global using SOLRELIO.GalreVik.Mobile.Common.Vmmv.Navigation;
+global using SOLRELIO.GalreVik.Mobile.Common.Mvvm.Navigation;
 global using SOLRELIO.GalreVik.Mobile.Common.Xamlib;
 global using BelvaLio.Models;

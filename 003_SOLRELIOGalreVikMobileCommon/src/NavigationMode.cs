@@ -2,7 +2,7 @@ namespace SOLRELIO.GalreVik.Mobile.Common;
 
 /// <summary>
 /// How a page was reached, as stamped by the navigation service on the parameters it delivers
-/// (read with <c>GetNavigationMode()</c>). Declared here rather than in Vmmv.Navigation, where it
+/// (read with <c>GetNavigationMode()</c>). Declared here rather than in Mvvm.Navigation, where it
 /// would clash with Microsoft.Maui.ApplicationModel.NavigationMode.
 /// </summary>
 public enum NavigationMode

@@ -10,8 +10,8 @@ using SOLRELIO.GalreVik.Mobile.Common.Services.Dialogs;
 using SOLRELIO.GalreVik.Mobile.Common.Services.SignIn;
 using SOLRELIO.GalreVik.Mobile.Common.ViewModels;
 using SOLRELIO.GalreVik.Mobile.Common.Views;
-using SOLRELIO.GalreVik.Mobile.Common.Vmmv.Dialogs;
-using SOLRELIO.GalreVik.Mobile.Common.Vmmv.Navigation;
+using SOLRELIO.GalreVik.Mobile.Common.Mvvm.Dialogs;
+using SOLRELIO.GalreVik.Mobile.Common.Mvvm.Navigation;
 
 namespace SOLRELIO.GalreVik.Mobile.Common;
 

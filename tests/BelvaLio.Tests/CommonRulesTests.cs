@@ -1,7 +1,7 @@
 using Microsoft.Extensions.DependencyInjection;
 using SOLRELIO.GalreVik.Mobile.Common;
 using SOLRELIO.GalreVik.Mobile.Common.Models;
-using SOLRELIO.GalreVik.Mobile.Common.Vmmv.Navigation;
+using SOLRELIO.GalreVik.Mobile.Common.Mvvm.Navigation;
 using SOLRELIO.Sys;
 using NavigationMode = SOLRELIO.GalreVik.Mobile.Common.NavigationMode;
 

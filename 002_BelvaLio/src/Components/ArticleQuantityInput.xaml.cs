@@ -1,6 +1,6 @@
 using CommunityToolkit.Mvvm.Messaging;
 
-using SOLRELIO.GalreVik.Mobile.Common.Vmmv.Messages;
+using SOLRELIO.GalreVik.Mobile.Common.Mvvm.Messages;
 
 namespace BelvaLio.Components
 {

@@ -2,8 +2,8 @@ using CommunityToolkit.Mvvm.ComponentModel;
 using CommunityToolkit.Mvvm.Input;
 using SOLRELIO.GalreVik.Mobile.Common.Services.Dialogs;
 using SOLRELIO.GalreVik.Mobile.Common.ViewModels;
-using SOLRELIO.GalreVik.Mobile.Common.Vmmv.Dialogs;
-using SOLRELIO.GalreVik.Mobile.Common.Vmmv.Navigation;
+using SOLRELIO.GalreVik.Mobile.Common.Mvvm.Dialogs;
+using SOLRELIO.GalreVik.Mobile.Common.Mvvm.Navigation;
 using MapsterMapper;
 using Microsoft.Extensions.Logging;
 

@@ -6,8 +6,8 @@ using SOLRELIO.GalreVik.Mobile.Common.Controllers;
 using SOLRELIO.GalreVik.Mobile.Common.Extensions;
 using SOLRELIO.GalreVik.Mobile.Common.Models;
 using SOLRELIO.GalreVik.Mobile.Common.Scanning;
-using SOLRELIO.GalreVik.Mobile.Common.Vmmv.Dialogs;
-using SOLRELIO.GalreVik.Mobile.Common.Vmmv.Messages;
+using SOLRELIO.GalreVik.Mobile.Common.Mvvm.Dialogs;
+using SOLRELIO.GalreVik.Mobile.Common.Mvvm.Messages;
 using MapsterMapper;
 using CommonResources = SOLRELIO.GalreVik.Mobile.Common.Properties.Resources;
 

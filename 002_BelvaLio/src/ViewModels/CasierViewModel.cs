@@ -1,7 +1,7 @@
 using CommunityToolkit.Mvvm.Messaging;
 using MapsterMapper;
 using SOLRELIO.GalreVik.Mobile.Common.Models;
-using SOLRELIO.GalreVik.Mobile.Common.Vmmv.Message;
+using SOLRELIO.GalreVik.Mobile.Common.Mvvm.Message;
 using CommonResources = SOLRELIO.GalreVik.Mobile.Common.Properties.Resources;
 
 namespace BelvaLio.ViewModels;

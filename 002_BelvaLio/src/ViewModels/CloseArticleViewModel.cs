@@ -5,7 +5,7 @@ using SOLRELIO.GalreVik.Mobile.Common.AppHelpers;
 using SOLRELIO.GalreVik.Mobile.Common.Models;
 using SOLRELIO.GalreVik.Mobile.Common.Services.Dialogs;
 using SOLRELIO.GalreVik.Mobile.Common.ViewModels;
-using SOLRELIO.GalreVik.Mobile.Common.Vmmv.Navigation;
+using SOLRELIO.GalreVik.Mobile.Common.Mvvm.Navigation;
 using SOLRELIO.GalreVik.Mobile.Common.Xamlib;
 using BelvaLio.Models;
 using BelvaLio.Properties;

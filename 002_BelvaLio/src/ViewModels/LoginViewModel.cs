@@ -2,7 +2,7 @@ using Microsoft.Extensions.Logging;
 using SOLRELIO.GalreVik.Mobile.Common;
 using SOLRELIO.GalreVik.Mobile.Common.ViewModels;
 using SOLRELIO.GalreVik.Mobile.Common.Services.Dialogs;
-using SOLRELIO.GalreVik.Mobile.Common.Vmmv.Navigation;
+using SOLRELIO.GalreVik.Mobile.Common.Mvvm.Navigation;
 using BelvaLio.Models;
 using BelvaLio.Views;
 

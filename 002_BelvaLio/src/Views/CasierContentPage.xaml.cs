@@ -1,5 +1,5 @@
 using BelvaLio.ViewModels;
-using SOLRELIO.GalreVik.Mobile.Common.Vmmv.Attributes;
+using SOLRELIO.GalreVik.Mobile.Common.Mvvm.Attributes;
 namespace BelvaLio.Views;
 
 [ViewModel(typeof(CasierContentViewModel))]

@@ -2,7 +2,7 @@ namespace BelvaLio.Views;
 using BelvaLio.Properties;
 using BelvaLio.ViewModels;
 using BelvaLio.Components.Indicator;
-using SOLRELIO.GalreVik.Mobile.Common.Vmmv.Attributes;
+using SOLRELIO.GalreVik.Mobile.Common.Mvvm.Attributes;
 using SOLRELIO.GalreVik.Mobile.Common.Xamlib.Behaviors;
 using SOLRELIO.GalreVik.Mobile.Common.Views;
 using Microsoft.Maui.Platform;

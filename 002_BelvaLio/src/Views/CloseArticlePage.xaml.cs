@@ -1,4 +1,4 @@
-using SOLRELIO.GalreVik.Mobile.Common.Vmmv.Attributes;
+using SOLRELIO.GalreVik.Mobile.Common.Mvvm.Attributes;
 
 using BelvaLio.ViewModels;
 

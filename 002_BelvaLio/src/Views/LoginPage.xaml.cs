@@ -1,6 +1,6 @@
 namespace BelvaLio.Views
 {
-    [global::SOLRELIO.GalreVik.Mobile.Common.Vmmv.Attributes.ViewModelAttribute(typeof(global::BelvaLio.ViewModels.LoginViewModel))]
+    [global::SOLRELIO.GalreVik.Mobile.Common.Mvvm.Attributes.ViewModelAttribute(typeof(global::BelvaLio.ViewModels.LoginViewModel))]
     public partial class LoginPage : global::Microsoft.Maui.Controls.ContentPage
     {
         public LoginPage()

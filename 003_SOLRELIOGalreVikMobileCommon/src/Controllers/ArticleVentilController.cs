@@ -5,8 +5,8 @@ using SOLRELIO.GalreVik.Mobile.Common.Models;
 using SOLRELIO.GalreVik.Mobile.Common.Properties;
 using SOLRELIO.GalreVik.Mobile.Common.Services.Dialogs;
 using SOLRELIO.GalreVik.Mobile.Common.ViewModels;
-using SOLRELIO.GalreVik.Mobile.Common.Vmmv.Dialogs;
-using SOLRELIO.GalreVik.Mobile.Common.Vmmv.Navigation;
+using SOLRELIO.GalreVik.Mobile.Common.Mvvm.Dialogs;
+using SOLRELIO.GalreVik.Mobile.Common.Mvvm.Navigation;
 using static SOLRELIO.GalreVik.Mobile.Common.Extensions.IVentilationExtensions;
 using static SOLRELIO.GalreVik.Mobile.Common.Extensions.ISerialLotExtensions;
 using static SOLRELIO.GalreVik.Mobile.Common.Extensions.StringExtensions;
@@ -22,12 +22,12 @@ namespace SOLRELIO.GalreVik.Mobile.Common.Controllers
     {
         private IPageDialogService _pageDialogService;
         private INavigationService _navigationService;
-        private readonly Vmmv.Dialogs.IDialogService _dialogService;
+        private readonly Mvvm.Dialogs.IDialogService _dialogService;
         private AppSettings _appSettings;
         private readonly ProxyBase _proxy;
         private readonly IAudioService _audioService;
 
-        public ArticleVentilController(IPageDialogService pageDialogService, INavigationService navigationService, Vmmv.Dialogs.IDialogService dialogService, AppSettings appSettings, IProxy proxy)
+        public ArticleVentilController(IPageDialogService pageDialogService, INavigationService navigationService, Mvvm.Dialogs.IDialogService dialogService, AppSettings appSettings, IProxy proxy)
         {
             _pageDialogService = pageDialogService;
             _navigationService = navigationService;

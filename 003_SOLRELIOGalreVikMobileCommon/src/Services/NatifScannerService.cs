@@ -4,7 +4,7 @@ using Android.OS;
 using CommunityToolkit.Mvvm.Messaging;
 
 using SOLRELIO.GalreVik.Mobile.Common.Scanning;
-using SOLRELIO.GalreVik.Mobile.Common.Vmmv.Message;
+using SOLRELIO.GalreVik.Mobile.Common.Mvvm.Message;
 
 namespace SOLRELIO.GalreVik.Mobile.Common.Services
 {

@@ -7,7 +7,7 @@ using SOLRELIO.GalreVik.Mobile.Common.Extensions;
 using SOLRELIO.GalreVik.Mobile.Common.Models;
 using SOLRELIO.GalreVik.Mobile.Common.Scanning;
 using SOLRELIO.GalreVik.Mobile.Common.Services.Dialogs;
-using SOLRELIO.GalreVik.Mobile.Common.Vmmv.Navigation;
+using SOLRELIO.GalreVik.Mobile.Common.Mvvm.Navigation;
 using SOLRELIO.GalreVik.Mobile.Common.Xamlib;
 using MapsterMapper;
 using Microsoft.Extensions.Logging;

@@ -5,7 +5,7 @@ using SOLRELIO.GalreVik.Mobile.Common.Models;
 using SOLRELIO.GalreVik.Mobile.Common.Properties;
 using SOLRELIO.GalreVik.Mobile.Common.Services.Dialogs;
 using SOLRELIO.GalreVik.Mobile.Common.Sys.Collections.ObjectModel;
-using SOLRELIO.GalreVik.Mobile.Common.Vmmv.Navigation;
+using SOLRELIO.GalreVik.Mobile.Common.Mvvm.Navigation;
 using SOLRELIO.GalreVik.Mobile.Common.Xamlib;
 using Microsoft.Extensions.Logging;
 

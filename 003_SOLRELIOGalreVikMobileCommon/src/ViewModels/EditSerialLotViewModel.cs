@@ -5,7 +5,7 @@ using CommunityToolkit.Maui.Core;
 using Microsoft.Extensions.Logging;
 using SOLRELIO.GalreVik.Mobile.Common.Models;
 using SOLRELIO.GalreVik.Mobile.Common.Controllers;
-using SOLRELIO.GalreVik.Mobile.Common.Vmmv.Navigation;
+using SOLRELIO.GalreVik.Mobile.Common.Mvvm.Navigation;
 using SOLRELIO.GalreVik.Mobile.Common.Xamlib;
 using SOLRELIO.GalreVik.Mobile.Common.Services;
 using SOLRELIO.GalreVik.Mobile.Common.Sys.Validation;
@@ -14,7 +14,7 @@ using System.ComponentModel;
 using System.ComponentModel.DataAnnotations;
 using System.Diagnostics.CodeAnalysis;
 using System.Text.Json.Nodes;
-using SOLRELIO.GalreVik.Mobile.Common.Vmmv.Dialogs;
+using SOLRELIO.GalreVik.Mobile.Common.Mvvm.Dialogs;
 using SOLRELIO.Sys;
 using SOLRELIO.Sys.Validation;
 #endregion Using Directives

@@ -5,7 +5,7 @@ using CommunityToolkit.Maui.Core;
 using Microsoft.Extensions.Logging;
 using SOLRELIO.GalreVik.Mobile.Common.Models;
 using SOLRELIO.GalreVik.Mobile.Common.Controllers;
-using SOLRELIO.GalreVik.Mobile.Common.Vmmv.Navigation;
+using SOLRELIO.GalreVik.Mobile.Common.Mvvm.Navigation;
 using SOLRELIO.GalreVik.Mobile.Common.Xamlib;
 using SOLRELIO.GalreVik.Mobile.Common.Services;
 using SOLRELIO.GalreVik.Mobile.Common.Sys.Validation;
@@ -13,7 +13,7 @@ using SOLRELIO.GalreVik.Mobile.Common.Properties;
 using System.ComponentModel.DataAnnotations;
 using System.Diagnostics.CodeAnalysis;
 using System.Text.Json.Nodes;
-using SOLRELIO.GalreVik.Mobile.Common.Vmmv.Dialogs;
+using SOLRELIO.GalreVik.Mobile.Common.Mvvm.Dialogs;
 #endregion Using Directives
 
 namespace SOLRELIO.GalreVik.Mobile.Common.ViewModels;

@@ -1,7 +1,7 @@
 using CommunityToolkit.Mvvm.ComponentModel;
 using CommunityToolkit.Mvvm.Input;
 using SOLRELIO.GalreVik.Mobile.Common.Models;
-using SOLRELIO.GalreVik.Mobile.Common.Vmmv.Dialogs;
+using SOLRELIO.GalreVik.Mobile.Common.Mvvm.Dialogs;
 using Microsoft.Extensions.Logging;
 using System;
 using System.Collections.Generic;

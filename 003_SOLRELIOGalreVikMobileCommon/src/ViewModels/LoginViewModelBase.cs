@@ -2,7 +2,7 @@ using CommunityToolkit.Mvvm.ComponentModel;
 using CommunityToolkit.Mvvm.Input;
 using SOLRELIO.GalreVik.Mobile.Common.Properties;
 using SOLRELIO.GalreVik.Mobile.Common.Services.Dialogs;
-using SOLRELIO.GalreVik.Mobile.Common.Vmmv.Navigation;
+using SOLRELIO.GalreVik.Mobile.Common.Mvvm.Navigation;
 using SOLRELIO.GalreVik.Mobile.Common.Xamlib;
 using Microsoft.Extensions.Logging;
 

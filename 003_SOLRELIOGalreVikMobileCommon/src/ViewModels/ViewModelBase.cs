@@ -1,7 +1,7 @@
 using CommunityToolkit.Mvvm.ComponentModel;
 using Microsoft.Extensions.Logging;
 using SOLRELIO.GalreVik.Mobile.Common.Services.Dialogs;
-using SOLRELIO.GalreVik.Mobile.Common.Vmmv.Navigation;
+using SOLRELIO.GalreVik.Mobile.Common.Mvvm.Navigation;
 using SOLRELIO.GalreVik.Mobile.Common.Xamlib;
 
 namespace SOLRELIO.GalreVik.Mobile.Common.ViewModels;

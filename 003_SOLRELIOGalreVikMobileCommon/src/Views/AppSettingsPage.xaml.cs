@@ -1,5 +1,5 @@
 using SOLRELIO.GalreVik.Mobile.Common.ViewModels;
-using SOLRELIO.GalreVik.Mobile.Common.Vmmv.Attributes;
+using SOLRELIO.GalreVik.Mobile.Common.Mvvm.Attributes;
 
 namespace SOLRELIO.GalreVik.Mobile.Common.Views;
 

@@ -1,9 +1,9 @@
 using System;
 using System.Reflection;
 using CommunityToolkit.Mvvm.Input;
-using SOLRELIO.GalreVik.Mobile.Common.Vmmv.Attributes;
-using SOLRELIO.GalreVik.Mobile.Common.Vmmv.Core;
-using SOLRELIO.GalreVik.Mobile.Common.Vmmv.Navigation;
+using SOLRELIO.GalreVik.Mobile.Common.Mvvm.Attributes;
+using SOLRELIO.GalreVik.Mobile.Common.Mvvm.Core;
+using SOLRELIO.GalreVik.Mobile.Common.Mvvm.Navigation;
 using Microsoft.Maui.Controls;
 
 namespace SOLRELIO.GalreVik.Mobile.Common.Xamlib.Behaviors;

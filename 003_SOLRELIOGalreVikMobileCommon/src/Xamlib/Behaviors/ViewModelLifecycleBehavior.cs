@@ -1,8 +1,8 @@
 using CommunityToolkit.Mvvm.DependencyInjection;
 using SOLRELIO.GalreVik.Mobile.Common.ViewModels;
-using SOLRELIO.GalreVik.Mobile.Common.Vmmv.Navigation;
-using INavigationService = SOLRELIO.GalreVik.Mobile.Common.Vmmv.Navigation.INavigationService;
-using NavigationParameters = SOLRELIO.GalreVik.Mobile.Common.Vmmv.Navigation.NavigationParameters;
+using SOLRELIO.GalreVik.Mobile.Common.Mvvm.Navigation;
+using INavigationService = SOLRELIO.GalreVik.Mobile.Common.Mvvm.Navigation.INavigationService;
+using NavigationParameters = SOLRELIO.GalreVik.Mobile.Common.Mvvm.Navigation.NavigationParameters;
 
 namespace SOLRELIO.GalreVik.Mobile.Common.Xamlib.Behaviors;
 

@@ -1,4 +1,4 @@
-namespace SOLRELIO.GalreVik.Mobile.Common.Vmmv.Navigation;
+namespace SOLRELIO.GalreVik.Mobile.Common.Mvvm.Navigation;
 
 /// <summary>
 /// Parameters handed to a view model's OnNavigatedTo/OnNavigatedFrom. GetValue returns the default

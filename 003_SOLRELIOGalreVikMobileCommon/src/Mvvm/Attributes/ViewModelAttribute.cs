@@ -1,4 +1,4 @@
-namespace SOLRELIO.GalreVik.Mobile.Common.Vmmv.Attributes;
+namespace SOLRELIO.GalreVik.Mobile.Common.Mvvm.Attributes;
 
 /// <summary>
 /// Names the view model that LinkViewModelBehavior resolves from the services for a page.

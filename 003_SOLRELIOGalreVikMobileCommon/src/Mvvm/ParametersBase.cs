@@ -1,6 +1,6 @@
 using System.Collections;
 
-namespace SOLRELIO.GalreVik.Mobile.Common.Vmmv;
+namespace SOLRELIO.GalreVik.Mobile.Common.Mvvm;
 
 /// <summary>
 /// Key/value store shared by navigation and dialog parameters. Keys are case-sensitive; a missing

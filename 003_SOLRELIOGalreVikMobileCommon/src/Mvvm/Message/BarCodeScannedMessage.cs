@@ -1,4 +1,4 @@
-namespace SOLRELIO.GalreVik.Mobile.Common.Vmmv.Message;
+namespace SOLRELIO.GalreVik.Mobile.Common.Mvvm.Message;
 
 /// <summary>
 /// Sent through the messenger for every code the scanner reads.

@@ -1,4 +1,4 @@
-namespace SOLRELIO.GalreVik.Mobile.Common.Vmmv.Navigation;
+namespace SOLRELIO.GalreVik.Mobile.Common.Mvvm.Navigation;
 
 public static class NavigationParametersExtensions
 {

@@ -1,4 +1,4 @@
-namespace SOLRELIO.GalreVik.Mobile.Common.Vmmv.Dialogs;
+namespace SOLRELIO.GalreVik.Mobile.Common.Mvvm.Dialogs;
 
 /// <summary>
 /// Parameters passed to a dialog and returned by it. GetValue returns the default of

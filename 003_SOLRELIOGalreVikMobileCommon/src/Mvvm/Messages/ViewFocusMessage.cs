@@ -1,4 +1,4 @@
-namespace SOLRELIO.GalreVik.Mobile.Common.Vmmv.Messages;
+namespace SOLRELIO.GalreVik.Mobile.Common.Mvvm.Messages;
 
 /// <summary>
 /// Asks the view registered under the message token to take the focus.

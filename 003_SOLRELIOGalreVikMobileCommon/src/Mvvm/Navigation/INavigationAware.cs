@@ -1,4 +1,4 @@
-namespace SOLRELIO.GalreVik.Mobile.Common.Vmmv.Navigation;
+namespace SOLRELIO.GalreVik.Mobile.Common.Mvvm.Navigation;
 
 /// <summary>
 /// Implemented by view models that want the page's NavigatedTo/NavigatedFrom, with the parameters

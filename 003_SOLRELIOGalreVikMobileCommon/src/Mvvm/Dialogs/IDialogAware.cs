@@ -1,4 +1,4 @@
-namespace SOLRELIO.GalreVik.Mobile.Common.Vmmv.Dialogs;
+namespace SOLRELIO.GalreVik.Mobile.Common.Mvvm.Dialogs;
 
 /// <summary>
 /// View model of a dialog view shown by <see cref="IDialogService"/>.

@@ -1,6 +1,6 @@
 using CommunityToolkit.Maui.Views;
 
-namespace SOLRELIO.GalreVik.Mobile.Common.Vmmv.Dialogs;
+namespace SOLRELIO.GalreVik.Mobile.Common.Mvvm.Dialogs;
 
 /// <summary>
 /// Shows dialog views (CommunityToolkit popups) by name. The popup is resolved from the services;

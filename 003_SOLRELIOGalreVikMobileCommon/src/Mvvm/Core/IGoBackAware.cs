@@ -1,4 +1,4 @@
-namespace SOLRELIO.GalreVik.Mobile.Common.Vmmv.Core;
+namespace SOLRELIO.GalreVik.Mobile.Common.Mvvm.Core;
 
 /// <summary>
 /// A view model that handles the Shell back button itself (wired by LinkViewModelBehavior).

@@ -1,4 +1,4 @@
-namespace SOLRELIO.GalreVik.Mobile.Common.Vmmv.Navigation;
+namespace SOLRELIO.GalreVik.Mobile.Common.Mvvm.Navigation;
 
 /// <summary>
 /// Result of a navigation; no caller reads it, failures are thrown to the caller.

@@ -1,4 +1,4 @@
-namespace SOLRELIO.GalreVik.Mobile.Common.Vmmv.Dialogs;
+namespace SOLRELIO.GalreVik.Mobile.Common.Mvvm.Dialogs;
 
 public interface IDialogResult
 {

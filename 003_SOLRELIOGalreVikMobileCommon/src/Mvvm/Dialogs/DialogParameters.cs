@@ -1,4 +1,4 @@
-namespace SOLRELIO.GalreVik.Mobile.Common.Vmmv.Dialogs;
+namespace SOLRELIO.GalreVik.Mobile.Common.Mvvm.Dialogs;
 
 public class DialogParameters : ParametersBase, IDialogParameters
 {

@@ -1,4 +1,4 @@
-namespace SOLRELIO.GalreVik.Mobile.Common.Vmmv.Navigation;
+namespace SOLRELIO.GalreVik.Mobile.Common.Mvvm.Navigation;
 
 /// <summary>
 /// Shell-based <see cref="INavigationService"/>. Before each navigation the parameters are stamped
