@@ -175,9 +175,9 @@ namespace Stubs.Server
 
             api.MapGet("/invent/articles/not-in-inv", (HttpRequest req) =>
             {
-                var stock = ServerData.U(Q(req, "codestock"));
-                var casier = ServerData.U(Q(req, "codecasier"));
-                var take = int.TryParse(Q(req, "take"), out var t) ? t : int.MaxValue;
+                var stock = ServerData.NormalizeCode(Query(req, "codestock"));
+                var casier = ServerData.NormalizeCode(Query(req, "codecasier"));
+                var take = int.TryParse(Query(req, "take"), out var t) ? t : int.MaxValue;
                 lock (d)
                 {
                     var toCount = d.ToCount(stock, casier);
@@ -225,8 +225,8 @@ namespace Stubs.Server
                     if (a == null) return NoArticle();
                     foreach (var v in values)
                     {
-                        a.CodeStockDef = ServerData.U(v!.CodeStock);
-                        a.CodeCasierDef = ServerData.U(v.CodeCasier);
+                        a.CodeStockDef = ServerData.NormalizeCode(v!.CodeStock);
+                        a.CodeCasierDef = ServerData.NormalizeCode(v.CodeCasier);
                     }
                     return Ok();
                 }
@@ -237,7 +237,7 @@ namespace Stubs.Server
             {
                 var dto = await Body<CloseCasier>(req);
                 if (dto == null) return Err(400, 400, "Invalid location");
-                var (stock, casier) = (ServerData.U(dto.CodeStock), ServerData.U(dto.CodeCasier));
+                var (stock, casier) = (ServerData.NormalizeCode(dto.CodeStock), ServerData.NormalizeCode(dto.CodeCasier));
                 lock (d)
                 {
                     var g = d.CurrentGroup.Id;
@@ -259,7 +259,7 @@ namespace Stubs.Server
                 if (dto == null) return Err(400, 400, "Invalid location");
                 lock (d)
                 {
-                    d.SetClosed(ServerData.U(dto.CodeStock), ServerData.U(dto.CodeCasier), dto.ToClose ? d.CurrentGroup.Id : null);
+                    d.SetClosed(ServerData.NormalizeCode(dto.CodeStock), ServerData.NormalizeCode(dto.CodeCasier), dto.ToClose ? d.CurrentGroup.Id : null);
                     return Ok();
                 }
             });
@@ -286,9 +286,9 @@ namespace Stubs.Server
             // search by text tokens or by article barcode, ordered by reference, paged
             api.MapGet("/articles", (HttpRequest req) =>
             {
-                var search = Q(req, "search").Trim();
-                var skip = int.TryParse(Q(req, "skip"), out var s) ? s : 0;
-                var take = int.TryParse(Q(req, "take"), out var t) ? t : int.MaxValue;
+                var search = Query(req, "search").Trim();
+                var skip = int.TryParse(Query(req, "skip"), out var s) ? s : 0;
+                var take = int.TryParse(Query(req, "take"), out var t) ? t : int.MaxValue;
                 var tokens = search.Split(' ', StringSplitOptions.RemoveEmptyEntries);
                 lock (d)
                 {
@@ -383,7 +383,7 @@ namespace Stubs.Server
                     var a = d.Article(id);
                     if (a == null) return NoArticle();
                     var lines = d.StockLines.Where(l => l.IdArticle == id && VentilMatch(req, l)
-                        && Match(Q(req, "numSerie"), l.NumSerie, false) && Match(Q(req, "numLot"), l.NumLot, false));
+                        && Match(Query(req, "numSerie"), l.NumSerie, false) && Match(Query(req, "numLot"), l.NumLot, false));
                     return Results.Json(lines.GroupBy(l => (l.CodeStock, l.CodeCasier)).OrderBy(x => x.Key.CodeStock).ThenBy(x => x.Key.CodeCasier)
                         .Select(x => new
                         {
@@ -402,7 +402,7 @@ namespace Stubs.Server
                     var a = d.Article(id);
                     if (a == null) return NoArticle();
                     var lines = d.StockLines.Where(l => l.IdArticle == id && VentilMatch(req, l)
-                        && Match(Q(req, "codeStock"), l.CodeStock, true) && Match(Q(req, "codeCasier"), l.CodeCasier, true));
+                        && Match(Query(req, "codeStock"), l.CodeStock, true) && Match(Query(req, "codeCasier"), l.CodeCasier, true));
                     return Results.Json(lines.GroupBy(l => (l.NumSerie, l.NumLot)).OrderBy(x => x.Key.NumSerie, StringComparer.Ordinal).ThenBy(x => x.Key.NumLot, StringComparer.Ordinal)
                         .Select(x => new
                         {
@@ -530,13 +530,13 @@ namespace Stubs.Server
             catch (JsonException) { return default; }
         }
 
-        static string Q(HttpRequest req, string name) => req.Query[name].ToString();
-        static bool Bool(HttpRequest req, string name) => Q(req, name).ToLowerInvariant() is "true" or "1";
+        static string Query(HttpRequest req, string name) => req.Query[name].ToString();
+        static bool Bool(HttpRequest req, string name) => Query(req, name).ToLowerInvariant() is "true" or "1";
         /// <summary>"-i" ignores the filter; codes compare upper-cased, serial and lot as given.</summary>
         static bool Match(string filter, string value, bool isCode) =>
-            filter == "-i" || (isCode ? ServerData.U(filter) == value : filter == value);
+            filter == "-i" || (isCode ? ServerData.NormalizeCode(filter) == value : filter == value);
         static bool VentilMatch(HttpRequest req, LotAt l) =>
-            Match(Q(req, "codeVentil1"), l.CodeVentil1, true) && Match(Q(req, "codeVentil2"), l.CodeVentil2, true) && Match(Q(req, "codeVentil3"), l.CodeVentil3, true);
+            Match(Query(req, "codeVentil1"), l.CodeVentil1, true) && Match(Query(req, "codeVentil2"), l.CodeVentil2, true) && Match(Query(req, "codeVentil3"), l.CodeVentil3, true);
 
         /// <summary>The raw (still encoded) path segments: ASP.NET decodes %2B to '+' in Request.Path.</summary>
         static string[] RawPath(HttpContext ctx) =>
@@ -551,8 +551,8 @@ namespace Stubs.Server
             var raw = RawPath(ctx).LastOrDefault(s => s.StartsWith("code=", StringComparison.OrdinalIgnoreCase))?[5..] ?? "";
             var i = raw.IndexOf('+');
             return i < 0
-                ? (ServerData.U(Uri.UnescapeDataString(raw)), "")
-                : (ServerData.U(Uri.UnescapeDataString(raw[..i])), ServerData.U(Uri.UnescapeDataString(raw[(i + 1)..])));
+                ? (ServerData.NormalizeCode(Uri.UnescapeDataString(raw)), "")
+                : (ServerData.NormalizeCode(Uri.UnescapeDataString(raw[..i])), ServerData.NormalizeCode(Uri.UnescapeDataString(raw[(i + 1)..])));
         }
 
         /// <summary>An article path segment: its id, or ref={refArticle}.</summary>
@@ -577,8 +577,8 @@ namespace Stubs.Server
         {
             var l = new LotAt
             {
-                IdArticle = id, CodeVentil1 = Q(req, "codeventil1"), CodeVentil2 = Q(req, "codeventil2"), CodeVentil3 = Q(req, "codeventil3"),
-                NumSerie = Q(req, "numserie"), NumLot = Q(req, "numlot"), CodeStock = Q(req, "codestock"), CodeCasier = Q(req, "codecasier"),
+                IdArticle = id, CodeVentil1 = Query(req, "codeventil1"), CodeVentil2 = Query(req, "codeventil2"), CodeVentil3 = Query(req, "codeventil3"),
+                NumSerie = Query(req, "numserie"), NumLot = Query(req, "numlot"), CodeStock = Query(req, "codestock"), CodeCasier = Query(req, "codecasier"),
             };
             l.Normalize();
             return l;
@@ -641,7 +641,7 @@ namespace Stubs.Server
                     combos = combos.Where(c => c.Length > 0 && c[0] == code1);
                 }
                 var codes = combos.Where(c => c.Length >= axis).Select(c => c[axis - 1]).ToHashSet();
-                return Results.Json(nature.Elements.Where(e => a.Ventils.Count == 0 || codes.Contains(ServerData.U(e.Code))).ToList());
+                return Results.Json(nature.Elements.Where(e => a.Ventils.Count == 0 || codes.Contains(ServerData.NormalizeCode(e.Code))).ToList());
             }
         }
 

@@ -31,12 +31,12 @@ public class ServerData
     {
         seedPath ??= Path.Combine(AppContext.BaseDirectory, "seed.json");
         var d = JsonSerializer.Deserialize<ServerData>(File.ReadAllText(seedPath), ReadOptions)!;
-        foreach (var c in d.Casiers) { c.CodeStock = U(c.CodeStock); c.CodeCasier = U(c.CodeCasier); }
-        foreach (var s in d.Stocks) s.CodeStock = U(s.CodeStock);
+        foreach (var c in d.Casiers) { c.CodeStock = NormalizeCode(c.CodeStock); c.CodeCasier = NormalizeCode(c.CodeCasier); }
+        foreach (var s in d.Stocks) s.CodeStock = NormalizeCode(s.CodeStock);
         foreach (var a in d.Articles)
         {
-            a.CodeStockDef = U(a.CodeStockDef); a.CodeCasierDef = U(a.CodeCasierDef);
-            a.Ventils = a.Ventils.Select(v => v.Select(U).ToArray()).ToList();
+            a.CodeStockDef = NormalizeCode(a.CodeStockDef); a.CodeCasierDef = NormalizeCode(a.CodeCasierDef);
+            a.Ventils = a.Ventils.Select(v => v.Select(NormalizeCode).ToArray()).ToList();
             foreach (var k in a.Cles.Where(k => k.Id == Guid.Empty)) k.Id = Guid.NewGuid();
         }
         foreach (var l in d.StockLines.Cast<LotAt>().Concat(d.LotBarcodes).Concat(d.Counts)) l.Normalize();
@@ -49,7 +49,7 @@ public class ServerData
     }
 
     /// <summary>Codes (ventilation, stock, casier) are compared upper-cased and trimmed.</summary>
-    public static string U(string? s) => (s ?? "").Trim().ToUpperInvariant();
+    public static string NormalizeCode(string? s) => (s ?? "").Trim().ToUpperInvariant();
     public static DateTime Now() => DateTime.SpecifyKind(DateTime.Now, DateTimeKind.Unspecified);
 
     public InvGroup CurrentGroup => Groups.MaxBy(g => g.Id)!;
@@ -251,8 +251,8 @@ public class LotAt
     /// <summary>Codes upper-cased, serial and lot kept as given (null becomes "").</summary>
     public void Normalize()
     {
-        CodeVentil1 = ServerData.U(CodeVentil1); CodeVentil2 = ServerData.U(CodeVentil2); CodeVentil3 = ServerData.U(CodeVentil3);
-        CodeStock = ServerData.U(CodeStock); CodeCasier = ServerData.U(CodeCasier);
+        CodeVentil1 = ServerData.NormalizeCode(CodeVentil1); CodeVentil2 = ServerData.NormalizeCode(CodeVentil2); CodeVentil3 = ServerData.NormalizeCode(CodeVentil3);
+        CodeStock = ServerData.NormalizeCode(CodeStock); CodeCasier = ServerData.NormalizeCode(CodeCasier);
         NumSerie ??= ""; NumLot ??= "";
     }
 }
