@@ -11,7 +11,7 @@ using BelvaLio.Models;
 using BelvaLio.Properties;
 using MapsterMapper;
 using Microsoft.Extensions.Logging;
-using AppResources = SOLRELIO.GalreVik.Mobile.Common.Properties.Resources;
+using CommonResources = SOLRELIO.GalreVik.Mobile.Common.Properties.Resources;
 
 namespace BelvaLio.ViewModels
 {
@@ -201,7 +201,7 @@ namespace BelvaLio.ViewModels
                 {
                     // CanNavigate stays false on this path because the page goes back. Setting it
                     // true again would let a pending tap run Apply after the location is closed.
-                    await PageDialogService.DisplayAlertAsync(string.Empty, Resources.CloseLockerFinished, AppResources.Ok);
+                    await PageDialogService.DisplayAlertAsync(string.Empty, Resources.CloseLockerFinished, CommonResources.Ok);
 
                     // Retour à la page précédente.
                     await NavigationService.GoBackAsync();
@@ -247,16 +247,16 @@ namespace BelvaLio.ViewModels
 
                 // Closing everything needs two confirmations. Declining either one falls through
                 // and releases the guard.
-                if (await PageDialogService.DisplayAlertAsync(string.Empty, Resources.QstCloseAll, AppResources.Yes, AppResources.No))
+                if (await PageDialogService.DisplayAlertAsync(string.Empty, Resources.QstCloseAll, CommonResources.Yes, CommonResources.No))
                 {
-                    if (await PageDialogService.DisplayAlertAsync(string.Empty, Resources.QstCloseAll2, AppResources.Yes, AppResources.No))
+                    if (await PageDialogService.DisplayAlertAsync(string.Empty, Resources.QstCloseAll2, CommonResources.Yes, CommonResources.No))
                     {
                         using (new RunningCursor(this, 500))
                         {
                             await _repo.CloseCasierAllAsync(_localStore.StockCasier.CodeStock, _localStore.StockCasier.CodeCasier);
                         }
 
-                        await PageDialogService.DisplayAlertAsync(string.Empty, Resources.CloseLockerFinished, AppResources.Ok);
+                        await PageDialogService.DisplayAlertAsync(string.Empty, Resources.CloseLockerFinished, CommonResources.Ok);
 
                         // Retour à la page précédente.
                         await NavigationService.GoBackAsync();
@@ -293,7 +293,7 @@ namespace BelvaLio.ViewModels
                 if (!hasNext)
                 {
                     await _repo.CloseCasierAsync(_localStore.StockCasier.CodeStock, _localStore.StockCasier.CodeCasier);
-                    await PageDialogService.DisplayAlertAsync(string.Empty, Resources.CloseLockerFinished, AppResources.Ok);
+                    await PageDialogService.DisplayAlertAsync(string.Empty, Resources.CloseLockerFinished, CommonResources.Ok);
                     await NavigationService.GoBackAsync();
                 }
             }
